@@ -58,7 +58,6 @@ public class exitController : MonoBehaviour {
 			}
 			if (GameManager.instance.TotalEnemies[levelNo] == GameManager.instance.KilledEnemies[levelNo])
 			{
-			SaveAndLoad.GameStats.current.LevelStars[levelNo] ++;
 				starsCount ++;
 			    killStar = true;
 			}

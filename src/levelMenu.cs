@@ -23,7 +23,7 @@ public class LevelMenu : MonoBehaviour
             {
                 transform.GetChild(i).gameObject.SetActive(true);
             }
-            LockedStone.SetActive(false);
+            LockedStone.SetActive(true);
         }
         else
         {

@@ -224,7 +224,8 @@ namespace UnityEngine
 		}
 	}
 
-	public class Coroutine { internal IEnumerator routine; internal MonoBehaviour owner; }
+	// A yield of null resumes in the next frame after the one it yielded in.
+	public class Coroutine { internal IEnumerator routine; internal MonoBehaviour owner; internal int frame; }
 
 	public class MonoBehaviour : Behaviour
 	{
@@ -237,7 +238,7 @@ namespace UnityEngine
 		public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(t => t.owner == this && t.method == methodName); }
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
-			var c = new Coroutine { routine = routine, owner = this };
+			var c = new Coroutine { routine = routine, owner = this, frame = Engine.frameCount };
 			if (routine.MoveNext()) Engine.coroutines.Add(c);
 			return c;
 		}

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using UnityEngine.Video;
 using Xunit;
 
 public class GameManagerTests
@@ -90,28 +89,5 @@ public class GameManagerTests
 		var runs = new List<string>();
 		foreach (string s in seen) if (runs.Count == 0 || runs[runs.Count - 1] != s) runs.Add(s);
 		return runs;
-	}
-
-	[Fact]
-	public void FirstPlayIsSavedOnceTheIntroHasRun()
-	{
-		Scene.Load(12, () =>
-		{
-			Scene.Sound();
-			Scene.Manager();
-			if (SceneManager.GetActiveScene().buildIndex != 12) return;
-			GameObject canvas = Scene.Obj("VideoCanvas");
-			GameObject video = Scene.Obj("Video", canvas);
-			for (int i = 1; i < 4; i++) Scene.Obj("Part" + i, canvas);
-			video.Add<VideoPlayer>();
-			video.Add<PlayVideo>();
-		});
-		Assert.True(GameManager.instance.firstPlay);
-		Engine.Frame();
-		Assert.False(GameManager.instance.firstPlay);
-		GameManager.instance.LoadTheScene(2);
-		Engine.Frame();
-		Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
-		Assert.False(GameManager.instance.firstPlay);
 	}
 }

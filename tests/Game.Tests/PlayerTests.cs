@@ -3,13 +3,7 @@ using Xunit;
 
 public class PlayerTests
 {
-	static Level Start(float x = 0)
-	{
-		Level level = null;
-		Scene.Load(2, () => level = new Level(x));
-		Engine.Frame();
-		return level;
-	}
+	static Level Start() { return Scene.StartLevel(); }
 
 	[Fact]
 	public void ControlButtonsMoveThePlayerAndTheCameraFollows()
@@ -109,9 +103,9 @@ public class PlayerTests
 		GameObject blade = Scene.Trigger("Blade", 0.5f, 0);
 		blade.Add<SpriteRenderer>();
 		blade.Add<Blade>().bloodParticles = Scene.Prefab("Blood");
-		Engine.Frame();
-		Engine.Frame();
+		Scene.Until(() => level.oru.health < 100);
 		Assert.Equal(90f, level.oru.health);
+		Assert.Equal(new Vector2(-12, 12), level.player.GetComponent<Rigidbody2D>().velocity);
 		Assert.True(level.oru.flashActive);
 		Engine.Frame();
 		Assert.Equal("Hit", level.player.GetComponent<SpriteRenderer>().material.name);

@@ -27,6 +27,21 @@ public static class Scene
 		Engine.Frame();
 	}
 
+	/// <summary>Runs frames until the condition holds; fails after ten seconds of game time.</summary>
+	public static void Until(Func<bool> condition)
+	{
+		for (int i = 0; i < 600 && !condition(); i++) Engine.Frame();
+		Assert.True(condition(), "condition not reached");
+	}
+
+	public static Level StartLevel(float playerX = 0)
+	{
+		Level level = null;
+		Load(2, () => level = new Level(playerX));
+		Engine.Frame();
+		return level;
+	}
+
 	public static GameObject Obj(string name, GameObject parent = null, float x = 0, float y = 0)
 	{
 		var go = new GameObject(name);

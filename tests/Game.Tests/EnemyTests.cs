@@ -73,10 +73,10 @@ public class EnemyTests
 		Engine.Run(0.05f);
 	}
 
-	internal static void AssertDiedOnceWith(int points, int kills = 1)
+	internal static void AssertDiedOnceWith(OruController player, int points)
 	{
-		Assert.Equal(kills, level.oru.killedEnemies);
-		Assert.Equal(points, level.oru.killingPoints);
+		Assert.Equal(1, player.killedEnemies);
+		Assert.Equal(points, player.killingPoints);
 		Assert.Single(Object.FindObjectsOfType<killPoints>());
 		Engine.Frame();
 		Assert.Equal("+" + points, Object.FindObjectOfType<killPoints>().transform.GetChild(0).GetComponent<TextMesh>().text);
@@ -113,7 +113,7 @@ public class EnemyTests
 		Assert.Equal("Hit", e.GetComponent<SpriteRenderer>().material.name);
 		Shoot(e, 2);
 		Assert.True(e == null);
-		AssertDiedOnceWith(50);
+		AssertDiedOnceWith(level.oru, 50);
 		Assert.Single(Object.FindObjectsOfType<collectable>());
 	}
 
@@ -148,7 +148,7 @@ public class EnemyTests
 		Shoot(e, 4);
 		Assert.True(e == null);
 		Assert.False(bat.door.GetComponent<BoxCollider2D>().enabled);
-		AssertDiedOnceWith(120);
+		AssertDiedOnceWith(level.oru, 120);
 		Assert.Single(Object.FindObjectsOfType<collectable>());
 	}
 
@@ -177,7 +177,7 @@ public class EnemyTests
 		Shoot(e, 5);
 		Assert.True(e == null);
 		Assert.Equal(1, pig.door.GetComponent<multiKeyDoor>().keysCount);
-		AssertDiedOnceWith(150);
+		AssertDiedOnceWith(level.oru, 150);
 	}
 
 	[Fact]
@@ -199,7 +199,7 @@ public class EnemyTests
 		Engine.Frame();
 		Assert.True(e == null);
 		Assert.False(diamond.door.GetComponent<BoxCollider2D>().enabled);
-		AssertDiedOnceWith(150);
+		AssertDiedOnceWith(level.oru, 150);
 	}
 
 	[Fact]
@@ -227,7 +227,7 @@ public class EnemyTests
 		Engine.Frame();
 		Assert.True(e == null);
 		Assert.False(shooter.door.GetComponent<BoxCollider2D>().enabled);
-		AssertDiedOnceWith(100);
+		AssertDiedOnceWith(level.oru, 100);
 	}
 
 	internal static GameObject Ray(float x, float y, int layer)
@@ -261,7 +261,7 @@ public class EnemyTests
 		Engine.Frame();
 		Assert.True(e == null);
 		Assert.Equal(1, door.GetComponent<multiKeyDoor>().keysCount);
-		AssertDiedOnceWith(150);
+		AssertDiedOnceWith(level.oru, 150);
 	}
 
 	[Fact]
@@ -288,7 +288,7 @@ public class EnemyTests
 		Engine.Frame();
 		Assert.True(e == null);
 		Assert.Equal(1, door.GetComponent<multiKeyDoor>().keysCount);
-		AssertDiedOnceWith(150);
+		AssertDiedOnceWith(level.oru, 150);
 	}
 
 	[Fact]

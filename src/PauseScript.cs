@@ -266,6 +266,8 @@ public class PauseScript : MonoBehaviour {
 		Invoke ("hideNotify", 2f);
 	}
 	public void MainMenu(){
+		// Unpaused, so Update does not freeze time again before the menu scene loads.
+		paused = false;
 		Time.timeScale = 1;
 		SceneManager.LoadSceneAsync (0);
 	}

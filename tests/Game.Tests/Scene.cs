@@ -140,6 +140,8 @@ public static class Scene
 /// </summary>
 public class Level
 {
+	/// <summary>The level built last, so a test can follow a reload.</summary>
+	public static Level Current;
 	public GameObject cam, player, pauseCanvas, controls, notify, dieNotify, powerScreen, prompt, baseObj, healthBar;
 	public OruController oru;
 	public PauseScript pause;
@@ -150,6 +152,7 @@ public class Level
 
 	public Level(float playerX = 0, float playerY = 0)
 	{
+		Current = this;
 		Scene.Sound();
 		controls = Scene.Obj("ControlsCanvas");
 		GameObject coins = Scene.Obj("Coins", controls);

@@ -22,11 +22,6 @@ namespace UnityEngine
 		public override bool Equals(object o) { return o is Object other ? this == other : IsNull(this) && o == null; }
 		public override int GetHashCode() { return base.GetHashCode(); }
 
-		public static T Instantiate<T>(T original) where T : Object
-		{
-			GameObject source = original as GameObject ?? (original as Component)?.gameObject;
-			return Instantiate(original, source.transform.position, source.transform.rotation);
-		}
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 		{
 			if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
@@ -77,7 +72,6 @@ namespace UnityEngine
 				}
 			return found.ToArray();
 		}
-		public override string ToString() { return name; }
 	}
 
 	public sealed class GameObject : Object
@@ -210,7 +204,6 @@ namespace UnityEngine
 				}
 			}
 		}
-		public bool isActiveAndEnabled { get { return enabledValue && gameObject.activeInHierarchy; } }
 		internal void Wake()
 		{
 			if (!awake) { awake = true; Engine.Send(this, "Awake"); }

@@ -43,7 +43,7 @@ namespace UnityEngine
 	{
 		public bool isTrigger;
 		public Vector2 offset;
-		public Rigidbody2D attachedRigidbody
+		internal Rigidbody2D attachedRigidbody
 		{
 			get
 			{
@@ -89,15 +89,11 @@ namespace UnityEngine
 	{
 		public Collider2D collider;
 		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
 	}
 
 	public struct RaycastHit2D
 	{
 		public Collider2D collider;
-		public Vector2 point;
-		public float distance;
-		public Transform transform { get { return collider == null ? null : collider.transform; } }
 		public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
 	}
 
@@ -114,7 +110,7 @@ namespace UnityEngine
 				if (t >= 0 && t < bestT)
 				{
 					bestT = t;
-					best = new RaycastHit2D { collider = c, point = start + (end - start) * t, distance = (end - start).magnitude * t };
+					best = new RaycastHit2D { collider = c };
 				}
 			}
 			return best;

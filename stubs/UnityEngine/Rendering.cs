@@ -12,7 +12,6 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		Material materialValue;
-		public bool enabled = true;
 		public int sortingLayerID;
 		public Material material
 		{
@@ -25,7 +24,7 @@ namespace UnityEngine
 			get
 			{
 				Vector3 s = transform.lossyScale;
-				return new Bounds(transform.position, new Vector3(System.Math.Abs(s.x), System.Math.Abs(s.y), System.Math.Abs(s.z)));
+				return new Bounds(new Vector3(System.Math.Abs(s.x), System.Math.Abs(s.y), System.Math.Abs(s.z)));
 			}
 		}
 	}

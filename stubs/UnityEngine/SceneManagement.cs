@@ -7,10 +7,7 @@ namespace UnityEngine.SceneManagement
 		public int buildIndex;
 	}
 
-	public class AsyncOperation
-	{
-		public bool isDone { get { return Engine.pendingScene < 0; } }
-	}
+	public class AsyncOperation { }
 
 	public static class SceneManager
 	{

@@ -18,7 +18,7 @@ namespace UnityEngine
 		public static void DrawLine(Vector3 start, Vector3 end) { }
 	}
 
-	public enum KeyCode { None, Escape }
+	public enum KeyCode { Escape }
 
 	public static class Input
 	{

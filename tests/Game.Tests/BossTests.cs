@@ -15,14 +15,7 @@ public class BossTests
 		zone = Scene.Obj("Zone", null, 50, 0).Add<setCameraView>();
 		zone.player = level.player;
 		zone.camera = level.cam;
-		GameObject b = Scene.Obj("Boss", null, x, y);
-		b.tag = "enemy";
-		b.Add<SpriteRenderer>();
-		b.Add<Rigidbody2D>().gravityScale = 0;
-		b.Add<BoxCollider2D>();
-		b.Add<Animator>();
-		b.Add<AudioSource>();
-		return b;
+		return Scene.EnemyBody(x, y);
 	}
 
 	static Slider Bar()
@@ -30,12 +23,6 @@ public class BossTests
 		Slider bar = Scene.Obj("BossHealth").Add<Slider>();
 		bar.maxValue = 100;
 		return bar;
-	}
-
-	static void Shoot(GameObject boss, int powerSeq)
-	{
-		Scene.Shot(0, powerSeq, boss.transform.position.x, boss.transform.position.y);
-		Engine.Run(0.05f);
 	}
 
 	static void AssertDied(GameObject boss, int points)
@@ -61,7 +48,7 @@ public class BossTests
 		Scene.Until(() => EnemyTests.Count("Bug") == 1);
 		Assert.Equal(enemies + 1, GameManager.instance.TotalEnemies[0]);
 
-		Shoot(b, 2);
+		EnemyTests.Shoot(b, 2);
 		Assert.Equal(95.5f, boss.health);
 		Assert.Equal(95.5f, boss.enemyHealthBar.value);
 		EnemyTests.Ray(b.transform.position.x, 1, 17);
@@ -85,10 +72,10 @@ public class BossTests
 		Scene.Until(() => EnemyTests.EnemyShots().Length > 0);
 		Assert.All(EnemyTests.EnemyShots(), s => Assert.True(s.boss));
 
-		Shoot(b, 1);
+		EnemyTests.Shoot(b, 1);
 		Assert.Equal(97f, owl.enemyHealthBar.value);
 		owl.health = 4;
-		Shoot(b, 3);
+		EnemyTests.Shoot(b, 3);
 		AssertDied(b, 200);
 		Assert.False(zone.enemyAlive);
 	}
@@ -111,7 +98,7 @@ public class BossTests
 		Assert.Empty(EnemyTests.EnemyShots());
 		Scene.Until(() => EnemyTests.EnemyShots().Length > 0);
 
-		Shoot(b, 2);
+		EnemyTests.Shoot(b, 2);
 		Assert.Equal(95.5f, spider.enemyHealthBar.value);
 		EnemyTests.Ray(3, 1, 17);
 		Engine.Run(0.05f);

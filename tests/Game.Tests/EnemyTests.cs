@@ -15,14 +15,7 @@ public class EnemyTests
 			level = Scene.StartLevel(playerX);
 			level.oru.checkpointPos = new Vector3(playerX, 0, 0);
 		}
-		GameObject e = Scene.Obj("Enemy", null, x, y);
-		e.tag = "enemy";
-		e.Add<SpriteRenderer>();
-		e.Add<Rigidbody2D>().gravityScale = 0;
-		e.Add<BoxCollider2D>();
-		e.Add<Animator>();
-		e.Add<AudioSource>();
-		return e;
+		return Scene.EnemyBody(x, y);
 	}
 
 	internal static GameObject EnemyShot(bool boss = false)
@@ -67,7 +60,7 @@ public class EnemyTests
 		return door;
 	}
 
-	static void Shoot(GameObject enemy, int powerSeq, int shooterValue = 0)
+	internal static void Shoot(GameObject enemy, int powerSeq, int shooterValue = 0)
 	{
 		Scene.Shot(shooterValue, powerSeq, enemy.transform.position.x, enemy.transform.position.y);
 		Engine.Run(0.05f);

@@ -87,6 +87,19 @@ public static class Scene
 		return s;
 	}
 
+	/// <summary>An enemy's body: tagged "enemy", with sprite, body (no gravity), collider, animator and sound.</summary>
+	public static GameObject EnemyBody(float x, float y)
+	{
+		GameObject e = Obj("Enemy", null, x, y);
+		e.tag = "enemy";
+		e.Add<SpriteRenderer>();
+		e.Add<Rigidbody2D>().gravityScale = 0;
+		e.Add<BoxCollider2D>();
+		e.Add<Animator>();
+		e.Add<AudioSource>();
+		return e;
+	}
+
 	public static GameObject Trigger(string name, float x, float y, float size = 1f)
 	{
 		GameObject go = Obj(name, null, x, y);

@@ -178,7 +178,7 @@ public class MenuTests
 			coins.RewardPrompt = Scene.Obj("RewardPrompt");
 			Scene.Obj("Reward", coins.RewardPrompt);
 			Scene.Obj("Other", coins.RewardPrompt);
-			coins.msToWaitForFreeCoinsButtonActive = 300;
+			coins.msToWaitForFreeCoinsButtonActive = 1000;
 		});
 		Engine.Frame();
 		Button free = coins.FreeCoinsButton.GetComponent<Button>();
@@ -202,7 +202,7 @@ public class MenuTests
 		Assert.True(coins.FreeCoinsButton.transform.Find("Timer").gameObject.activeSelf);
 		Assert.False(coins.FreeCoinsButton.transform.Find("AdIcon").gameObject.activeSelf);
 
-		System.Threading.Thread.Sleep(400);
+		System.Threading.Thread.Sleep(1100);
 		Engine.Frame();
 		Assert.True(free.interactable);
 		Assert.True(coins.FreeCoinsButton.transform.Find("AdIcon").gameObject.activeSelf);

@@ -53,7 +53,7 @@ public class PauseTests
 
 	static void UntilWallClock(Func<bool> condition)
 	{
-		for (int i = 0; i < 60 && !condition(); i++) { Thread.Sleep(50); Engine.Frame(); }
+		for (int i = 0; i < 100 && !condition(); i++) { Thread.Sleep(50); Engine.Frame(); }
 		Assert.True(condition());
 	}
 

@@ -3,12 +3,10 @@ using Xunit;
 
 public class PlayerTests
 {
-	static Level Start() { return Scene.StartLevel(); }
-
 	[Fact]
 	public void ControlButtonsMoveThePlayerAndTheCameraFollows()
 	{
-		Level level = Start();
+		Level level = Scene.StartLevel();
 		level.oru.StartMoving(1);
 		Engine.Run(1f);
 		float x = level.player.transform.position.x;
@@ -29,7 +27,7 @@ public class PlayerTests
 	[Fact]
 	public void ShakeEndsAndACameraZoneHoldsTheCamera()
 	{
-		Level level = Start();
+		Level level = Scene.StartLevel();
 		level.follow.shake = true;
 		Engine.Run(0.3f);
 		Assert.True(level.follow.shake);
@@ -53,7 +51,7 @@ public class PlayerTests
 	[Fact]
 	public void AMovingPlatformCarriesThePlayer()
 	{
-		Level level = Start();
+		Level level = Scene.StartLevel();
 		GameObject platform = Scene.Obj("Platform", null, 0, -0.9f);
 		platform.Add<BoxCollider2D>();
 		platform.Add<movingPlatform>().horizontal = true;
@@ -66,7 +64,7 @@ public class PlayerTests
 	[Fact]
 	public void ParallaxScrollsItsTextureWithTime()
 	{
-		Start();
+		Scene.StartLevel();
 		GameObject background = Scene.Obj("Background");
 		background.Add<SpriteRenderer>();
 		background.Add<ParallaxBackground>();
@@ -77,7 +75,7 @@ public class PlayerTests
 	[Fact]
 	public void FoodHealsUpToAHundredAndBlinksTheHealthBar()
 	{
-		Level level = Start();
+		Level level = Scene.StartLevel();
 		level.oru.health = 30;
 		GameObject food = Scene.Trigger("Food", 0, 0);
 		food.Add<PlayerFood>().healthAura = Scene.Prefab("Aura");
@@ -99,7 +97,7 @@ public class PlayerTests
 	[Fact]
 	public void ABladeHitFlashesThePlayerForAMoment()
 	{
-		Level level = Start();
+		Level level = Scene.StartLevel();
 		GameObject blade = Scene.Trigger("Blade", 0.5f, 0);
 		blade.Add<SpriteRenderer>();
 		blade.Add<Blade>().bloodParticles = Scene.Prefab("Blood");
@@ -117,7 +115,7 @@ public class PlayerTests
 	[Fact]
 	public void ReviveBringsTheDeadPlayerBackAtItsCheckpointOnce()
 	{
-		Level level = Start();
+		Level level = Scene.StartLevel();
 		level.oru.checkpointPos = new Vector3(5, 1, 0);
 		level.oru.health = 0;
 		Engine.Frame();

@@ -3,8 +3,9 @@ using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 
 /// <summary>
-/// One in every scene: loads the save, counts the level's enemies, prisoners and coins, starts the
-/// scene's music and loads the next scene, with a video ad while showAd is set.
+/// One in every scene: loads the save, counts the level's enemies, prisoners and coins, undoes the
+/// score board's mute, starts the scene's music and loads the next scene, with a video ad while
+/// showAd is set.
 /// </summary>
 public class GameManager : MonoBehaviour {
 	public static GameManager instance;
@@ -45,6 +46,7 @@ public class GameManager : MonoBehaviour {
 		}
 		if (coinsText)
 			coinsText.text = coinsCount + "";
+		SoundManager.instance.UnMute ();
 		if (currentScene < 2)
 			SoundManager.instance.SetMainScreenMusic ();
 		else

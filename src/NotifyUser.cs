@@ -101,7 +101,7 @@ public class NotifyUser : MonoBehaviour {
 				}
 			}
 			else if(type<0){
-				MainCam.GetComponent<PauseScript>().showNotify("Secreat Area!");
+				MainCam.GetComponent<PauseScript>().showNotify("Secret Area!");
 			}
 		
 		}

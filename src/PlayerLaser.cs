@@ -17,9 +17,10 @@ public class PlayerLaser : MonoBehaviour
 
     void FixedUpdate()
     {
-        if(scale < maxScale){
+        laser beam = GetComponent<laser>();
+        if(scale < maxScale && !(beam && beam.stopScaling)){
             // Grows 100 units per second up to maxScale, so a 30-wide beam takes about 0.29 s,
-            // just under its 0.3 s lifetime.
+            // just under its 0.3 s lifetime; it stops where its laser meets ground or a wall.
             scale += 100f * Time.deltaTime;
         }
 

@@ -233,6 +233,25 @@ public class EnemyTests
 	}
 
 	[Fact]
+	public void APlayerBeamStopsAtGroundAndHitsAnEnemyInOpenLine()
+	{
+		EnemyShooter[] shooters = new EnemyShooter[2];
+		for (int i = 0; i < 2; i++)
+		{
+			shooters[i] = Enemy(9, i * 5, -20).Add<EnemyShooter>();
+			shooters[i].hitEffect = Scene.Prefab("Hit");
+			GameObject beam = Ray(0, i * 5, 13);
+			beam.tag = "Laser";
+			beam.GetComponent<BoxCollider2D>().offset = new Vector2(0.5f, 0);
+			beam.Add<PlayerLaser>();
+		}
+		Scene.Obj("Ground", null, 2.5f, 0).Add<BoxCollider2D>().gameObject.layer = 8;
+		Engine.Run(0.3f);
+		Assert.Equal(100f, shooters[0].health);
+		Assert.Equal(65f, shooters[1].health);
+	}
+
+	[Fact]
 	public void AnEyeFiresAlongItsLineAndALaserHurtsIt()
 	{
 		GameObject e = Enemy(6);

@@ -28,9 +28,7 @@ public class LevelEndTests
 			level.oru.killingPoints = 300 - run * 100;
 			level.manager.coinsCount = 8;
 			level.player.transform.position = new Vector3(10, 0, 0);
-			Engine.Frame();
-
-			Assert.False(level.player.activeSelf);
+			Scene.Until(() => !level.player.activeSelf);
 			Assert.Contains("Analytics Level-1success {coinStar: True, rescueStar: True, killStar: True}", Engine.Log);
 			SaveAndLoad.Load();
 			Assert.Equal(8, SaveAndLoad.savedGame[0].CollectedCoins);
@@ -40,8 +38,13 @@ public class LevelEndTests
 			Assert.False(board.activeSelf);
 			Engine.Run(0.2f);
 			Assert.True(board.activeSelf);
+			Assert.True(Scene.Music.mute);
 			SceneManager.LoadScene(2);
-			Engine.Frame();
+			Engine.Run(2 / 60f);
+			// The next scene's music plays again unless the user has muted it (second run).
+			Assert.True(Scene.Music.isPlaying);
+			Assert.Equal(run == 1, Scene.Music.mute);
+			SoundManager.instance.ToggleGameMusic();
 		}
 	}
 }

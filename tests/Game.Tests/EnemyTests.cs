@@ -245,7 +245,7 @@ public class EnemyTests
 			beam.GetComponent<BoxCollider2D>().offset = new Vector2(0.5f, 0);
 			beam.Add<PlayerLaser>();
 		}
-		Scene.Obj("Ground", null, 2.5f, 0).Add<BoxCollider2D>().gameObject.layer = 8;
+		Ground(2.5f, 1);
 		Engine.Run(0.3f);
 		Assert.Equal(100f, shooters[0].health);
 		Assert.Equal(65f, shooters[1].health);

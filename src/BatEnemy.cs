@@ -197,7 +197,8 @@ public class BatEnemy : MonoBehaviour {
 				}
 				
 			} else {
-				// The death branch runs once, because Destroy follows in the same step.
+				// The death branch runs once: the behaviour is disabled until the destroy at the
+				// frame's end.
 				if (multiKey)
 					door.GetComponent<multiKeyDoor> ().keysCount++;
 				else {
@@ -237,6 +238,7 @@ public class BatEnemy : MonoBehaviour {
 
 				
 				Destroy (gameObject);
+				enabled = false;
 			}
 		}
 	}

@@ -138,6 +138,8 @@ public class Boss1 : MonoBehaviour {
 			}
 
 			Destroy (gameObject);
+			// Disabled until the frame's end destroys it, so no later physics step repeats the death.
+			enabled = false;
 		}
 		
 	}

@@ -85,9 +85,10 @@ public class DialogueManager : MonoBehaviour {
 			if(i == sentence.Length)
 			{
 				GetComponent<AudioSource>().Pause();
-				// In scene 12, when one sentence is left, the player is lifted 1.2 units and
-				// powered up; done keeps this to once.
-				if(GameManager.instance.GetSceneCount() == 12   &&   DialogueSentences.Count == 1  &&  !done)
+				// In scene 12, when one sentence is left (or none, when the one before was skipped
+				// before it was typed out), the player is lifted 1.2 units and powered up; done
+				// keeps this to once.
+				if(GameManager.instance.GetSceneCount() == 12   &&   DialogueSentences.Count <= 1  &&  !done)
 				{
 					done = true;
 					GameObject player = GameObject.FindGameObjectsWithTag("Player")[0];

@@ -176,6 +176,8 @@ public class DiamondEnemy : MonoBehaviour
 			if (Random.Range(0, 3) != 0)
 				GameManager.instance.PlayApplauseSound();
 			Destroy(gameObject);
+			// Disabled until the frame's end destroys it, so no later physics step repeats the death.
+			enabled = false;
         }
     }
 

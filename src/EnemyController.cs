@@ -207,8 +207,8 @@ public class EnemyController : MonoBehaviour
 	}
 	else
     {
-		// Reached on the first physics step after health drops to zero or below; destroying the
-		// object ensures the rewards spawn once.
+		// Reached on the first physics step after health drops to zero or below; disabling the
+		// behaviour until the destroy at the frame's end ensures the rewards spawn once.
 		GameObject pl2 = Instantiate(deathParticle, transform.position,transform.rotation) as GameObject;
 		Destroy(pl2,1);
 			
@@ -237,6 +237,7 @@ public class EnemyController : MonoBehaviour
 			Instantiate(coin,transform.position,transform.rotation);
 			}
 			Destroy(this.gameObject);
+			enabled = false;
 
 		}
 	}

@@ -142,6 +142,8 @@ public class EnemyShooter : MonoBehaviour {
 			GameManager.instance.PlayApplauseSound();
 			
 			Destroy(this.gameObject);
+			// Disabled until the frame's end destroys it, so no later physics step repeats the death.
+			enabled = false;
 		    }
 		
 	}

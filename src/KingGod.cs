@@ -121,7 +121,7 @@ public class KingGod : MonoBehaviour
                 stop = true;
             }
         }
-        else if (health < 0)
+        else if (health <= 0)
         {
             anim.SetBool("attack", false);
             transform.GetChild(0).gameObject.SetActive(false);
@@ -164,6 +164,9 @@ public class KingGod : MonoBehaviour
             camera.GetComponent<PauseScript>().showNotify("Congratulations! World is saved.");
                 }
                 Destroy(this.gameObject);
+                // Disabled until the frame's end destroys it, so no later physics step repeats the
+                // death.
+                enabled = false;
             }
         }
         else

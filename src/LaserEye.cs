@@ -117,16 +117,17 @@ public class LaserEye : MonoBehaviour
                             coolDown = 2.4f;
                             Vector2 DirectionofShoot = transform.position;
                             // Rotation 180 means the player is to the right, so the bullet spawns
-                            // offset and moves at +100; otherwise it goes to -100.
+                            // 0.7 to the right and moves at +100; otherwise it spawns to the left
+                            // and goes at -100.
                             if (theScale.y == 180)
                             {
-                                DirectionofShoot.x -= 0.7f;
+                                DirectionofShoot.x += 0.7f;
                                 shoot = (GameObject)Instantiate(bullet, DirectionofShoot, Quaternion.identity);
                                 shoot.GetComponent<Rigidbody2D>().velocity = new Vector2(100, 0);
                             }
                             else
                             {
-                                DirectionofShoot.x += 0.7f;
+                                DirectionofShoot.x -= 0.7f;
                                 shoot = (GameObject)Instantiate(bullet, DirectionofShoot, Quaternion.identity);
                                 shoot.GetComponent<Rigidbody2D>().velocity = new Vector2(-100, 0);
                             }
@@ -180,6 +181,8 @@ public class LaserEye : MonoBehaviour
 
             //remove object
             Destroy(gameObject); // you dont want all this thing to run anymore 
+            // Disabled until the frame's end destroys it, so no later physics step repeats the death.
+            enabled = false;
         }
 
     }

@@ -75,8 +75,9 @@ public class OwlEnemy : MonoBehaviour {
 				AudioSource.PlayClipAtPoint(deathVoice,GameManager.instance.mainCamPosition);
 				GameManager.instance.PlayApplauseSound();
 			}
-			// Destroyed in the same step death rewards are granted, so they run once.
+			// Disabled until the destroy at the frame's end, so the death rewards run once.
 			Destroy(gameObject);
+			enabled = false;
 		} else if (hit) {
 			if (flashCounter > 0) {
 				flashCounter -= Time.deltaTime;

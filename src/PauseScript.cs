@@ -192,12 +192,13 @@ public class PauseScript : MonoBehaviour {
 			break;
 		}
 		if (GameManager.instance.coinsCount>=cost) {
-			Dictionary<string,object> parameters= new Dictionary<string,object>();
-			parameters.Add("Power Sequence",seq);
-			parameters.Add("Level",SceneNumber-1);
-			Analytics.CustomEvent ("Power Buy",parameters);
-			// powerBuyClicked blocks repeat purchases until the menu closes after the delay.
+			// powerBuyClicked blocks repeat purchases, and their analytics, until the menu closes
+			// after the delay.
 			if (!powerBuyClicked) {
+					Dictionary<string,object> parameters= new Dictionary<string,object>();
+					parameters.Add("Power Sequence",seq);
+					parameters.Add("Level",SceneNumber-1);
+					Analytics.CustomEvent ("Power Buy",parameters);
 					powerBuyClicked = true;
 					if (SoundManager.instance.audioSound) {
 							audioSource.PlayOneShot (BuySound);

@@ -58,7 +58,8 @@ public class PigEnemy : MonoBehaviour{
 	void FixedUpdate(){
 
 		// All death work runs in the else branch on the first physics step after health drops to
-		// zero or below, then the object is destroyed, so it happens once.
+		// zero or below, then the behaviour is disabled until the destroy at the frame's end, so it
+		// happens once.
 		if(health > 0){
 			if(hit){
 				if(flashCounter > 0){
@@ -77,8 +78,8 @@ public class PigEnemy : MonoBehaviour{
 
 
 			int moveDirection = 1;
-			// Probe point sits just ahead of the body along transform.right; the ground and wall
-			// linecasts start here.
+			// Probe point sits just ahead of the body along -transform.right, the way it faces; the
+			// ground and wall linecasts start here.
 			Vector2 front = transform.position - transform.right*(myWidth/2-0.5f);
 			float scaledDistance = Mathf.Abs(Player.transform.position.y - transform.position.y);
 			float scaledAttackDistance = attackPos.position.x - Player.transform.position.x;
@@ -129,9 +130,10 @@ public class PigEnemy : MonoBehaviour{
 				}
 
 				Vector2 targetVel = Rb.velocity;
-				// transform.right.x is +1 or -1 after a y flip, so this sets the patrol speed in
-				// the facing direction.
-				targetVel.x = transform.right.x * speed;
+				// transform.right.x is +1 or -1 after a y flip; the pig faces -transform.right, as
+				// its probes and attack point do, so this sets the patrol speed in the facing
+				// direction.
+				targetVel.x = -transform.right.x * speed;
 				Rb.velocity = targetVel;
 
 				
@@ -180,6 +182,7 @@ public class PigEnemy : MonoBehaviour{
 			}
 
 			Destroy(gameObject);
+			enabled = false;
 		}
 
 	}

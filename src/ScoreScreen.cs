@@ -84,13 +84,13 @@ public class ScoreScreen : MonoBehaviour
 			coinsCollectPercentage = 1f;
 		}
 
-		// If TotalPrisoners is 0 this float division gives NaN or infinity.
-		rescuePercentage = (float)GameManager.instance.LevelPrisoners[level] / (float)GameManager.instance.TotalPrisoners[level];
+		// A level with no prisoners (or, below, no enemies) counts as full, as its star does.
+		rescuePercentage = GameManager.instance.TotalPrisoners[level] == 0 ? 1f : (float)GameManager.instance.LevelPrisoners[level] / (float)GameManager.instance.TotalPrisoners[level];
 		// Kills are clamped to the total so the kill bar and label never exceed 100%.
 		if(GameManager.instance.KilledEnemies[level] > GameManager.instance.TotalEnemies[level]){
 			GameManager.instance.KilledEnemies[level] = GameManager.instance.TotalEnemies[level];
 		}
-		killingPercentage = (float)GameManager.instance.KilledEnemies[level] / (float)GameManager.instance.TotalEnemies[level];
+		killingPercentage = GameManager.instance.TotalEnemies[level] == 0 ? 1f : (float)GameManager.instance.KilledEnemies[level] / (float)GameManager.instance.TotalEnemies[level];
 
 		coinsBar.transform.GetChild(1).gameObject.GetComponent<Text>().text = ((int) (coinsCollectPercentage * 100)) + "/" +"100";
 		rescueBar.transform.GetChild(1).gameObject.GetComponent<Text>().text = 

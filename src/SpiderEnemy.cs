@@ -143,6 +143,8 @@ public class SpiderEnemy : MonoBehaviour
 
 			// Destroy takes effect at frame end, so the scoring lines below still run.
 			Destroy(gameObject);
+			// Disabled until the frame's end destroys it, so no later physics step repeats the death.
+			enabled = false;
 			Player.GetComponent<OruController>().killedEnemies++;
 			Player.GetComponent<OruController>().killingPoints += this.killPoints;
 

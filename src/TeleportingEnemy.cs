@@ -157,6 +157,8 @@ public class TeleportingEnemy : MonoBehaviour
 				GameManager.instance.PlayApplauseSound();
 			}
 			Destroy(gameObject);
+			// Disabled until the frame's end destroys it, so no later physics step repeats the death.
+			enabled = false;
 		}
 	}
 

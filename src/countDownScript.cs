@@ -75,18 +75,18 @@ public class countDownScript : MonoBehaviour
 
     void ResetCountdown()
     {
-        // ResetCountdown can run from OnEnable before Start has set count, so the Text is
-        // null-checked.
+        // ResetCountdown can run from OnEnable before Start has set count and read the size, so
+        // the Text is null-checked and the size is only put back once Start has read it.
         if (count)
         {
             count.text = number + "";
             count.color = new Color(255, 255, 255, alpha);
+            GetComponent<RectTransform>().sizeDelta = CounterSize;
         }
             
         x = CounterSize.x;
         y = CounterSize.y;
         alpha = 1.0f;
-        GetComponent<RectTransform>().sizeDelta = CounterSize;
     }
 
     /// <summary>

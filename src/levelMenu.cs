@@ -32,10 +32,7 @@ public class LevelMenu : MonoBehaviour
                 transform.GetChild(i).gameObject.SetActive(true);
             }
             // Cards that are unlocked, and level 0, hide the lock stone.
-            if (level > 0)
-            {
-                LockedStone.SetActive(false);
-            }
+            LockedStone.SetActive(false);
         }
         star1.SetActive(false);
         star2.SetActive(false);

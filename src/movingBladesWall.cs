@@ -39,9 +39,9 @@ public class movingBladesWall : MonoBehaviour
             //if player died
             if (player.GetComponent<OruController>().health <= 0)
             {
-                // Once the player is dead this is scheduled on every frame; each call resets the
-                // wall after 4 s.
-                Invoke("ResetPos", 4);
+                // Scheduled once while the player is dead: the wall resets 4 s after the death.
+                if (!IsInvoking("ResetPos"))
+                    Invoke("ResetPos", 4);
             }
         }
     }

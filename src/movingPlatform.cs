@@ -25,7 +25,7 @@ public class movingPlatform : MonoBehaviour {
 		 }else if(circle){
 			transform.position=new Vector2(transform.position.x,
 			                               y0+amplitude*Mathf.Sin(speed*Time.time));
-			transform.position=new Vector2(x0+range*Mathf.Sin(speed*Time.time),transform.position.y);
+			transform.position=new Vector2(x0+range*Mathf.Cos(speed*Time.time),transform.position.y);
 		}
 	}
 

@@ -71,12 +71,11 @@ public class prisoner : MonoBehaviour {
 			other.gameObject.GetComponent<OruController>().mainCam.GetComponent<PauseScript>().PrisonerSavedCountUIChange();
 			if(SoundManager.instance.audioSound){
 				AudioSource.PlayClipAtPoint(freeSound, GameManager.instance.mainCamPosition, 1f);
-				// The thanks voice and the fade-out are scheduled only when sound is on, so with
-				// sound off the prisoner never fades.
+				// The thanks voice is scheduled only when sound is on; the fade-out always is.
 				Invoke("PlayThnaksSound", 0.85f);
-				Invoke("HidePrisoner", 2f);
 				
 			}			
+			Invoke("HidePrisoner", 2f);
 
 		}
 

@@ -120,6 +120,7 @@ namespace UnityEngine
 	public static class Mathf
 	{
 		public static float Sin(float f) { return (float)Math.Sin(f); }
+		public static float Cos(float f) { return (float)Math.Cos(f); }
 		public static float Abs(float f) { return Math.Abs(f); }
 		public static float Clamp01(float f) { return f < 0 ? 0 : f > 1 ? 1 : f; }
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }

@@ -229,6 +229,7 @@ namespace UnityEngine
 		}
 		public void CancelInvoke() { Engine.invokes.RemoveAll(t => t.owner == this); }
 		public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(t => t.owner == this && t.method == methodName); }
+		public bool IsInvoking(string methodName) { return Engine.invokes.Exists(t => t.owner == this && t.method == methodName); }
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
 			var c = new Coroutine { routine = routine, owner = this, frame = Engine.frameCount };

@@ -63,7 +63,8 @@ public class EnemyTests
 	internal static void Shoot(GameObject enemy, int powerSeq, int shooterValue = 0)
 	{
 		Scene.Shot(shooterValue, powerSeq, enemy.transform.position.x, enemy.transform.position.y);
-		Engine.Run(0.05f);
+		// One slow frame: several physics steps run before the frame's destroys.
+		Engine.Frame(0.1f);
 	}
 
 	internal static void AssertDiedOnceWith(OruController player, int points)
@@ -148,7 +149,9 @@ public class EnemyTests
 	[Fact]
 	public void APigTurnsAtTheLedgeAttacksAndCountsAKeyOnDeath()
 	{
-		GameObject e = Enemy(2);
+		// A pig 3 units wide on ground from -3 to 3, its attack point 1 unit ahead of it.
+		GameObject e = Enemy(2, 0, -20);
+		e.transform.localScale = new Vector3(3, 3, 1);
 		Scene.Obj("AttackPos", e, 1, 0);
 		Ground(0, 6);
 		PigEnemy pig = e.Add<PigEnemy>();
@@ -160,10 +163,17 @@ public class EnemyTests
 		pig.points = Scene.Points();
 		pig.multiKey = true;
 		pig.door = Door("MultiKeyDoor");
+		float farthest = 0;
+		for (int i = 0; i < 240; i++, Engine.Frame()) farthest = System.Math.Max(farthest, Mathf.Abs(e.transform.position.x));
+		Assert.InRange(farthest, 2.5f, 3f);
+
+		Scene.Until(() => Mathf.Abs(e.transform.position.x) < 0.1f);
+		float dir = System.Math.Sign(e.GetComponent<Rigidbody2D>().velocity.x);
+		level.player.transform.position = new Vector3(e.transform.position.x + 3 * dir, 0, 0);
 		Scene.Until(() => level.oru.health < 100);
 		Assert.Equal(90f, level.oru.health);
 		Assert.True(level.oru.flashActive);
-		Assert.Equal(new Vector2(30, 12), level.player.GetComponent<Rigidbody2D>().velocity);
+		Assert.Equal(new Vector2(30 * dir, 12), level.player.GetComponent<Rigidbody2D>().velocity);
 
 		Shoot(e, 3);
 		Assert.Equal(85f, pig.health);

@@ -118,6 +118,8 @@ public class LevelPlayTests
 		rescue.points = Scene.Points();
 		rescue.particles = Scene.Prefab("Particles");
 		rescue.SafeHide = Scene.Prefab("SafeHide");
+		// With the game's sound off the prisoner still fades.
+		SoundManager.instance.ToggleGameSound();
 		level.player.transform.position = new Vector3(5, 0, 0);
 		Scene.Until(() => level.oru.killingPoints > 0);
 

@@ -13,7 +13,8 @@ public class MenuTests
 		menu.star2 = Scene.Obj("Star2", card);
 		menu.star3 = Scene.Obj("Star3", card);
 		menu.Number = Scene.Obj("Number", card).Add<Text>();
-		menu.LockedStone = Scene.Obj("LockedStone" + level);
+		menu.LockedStone = Scene.Obj("LockedStone", card);
+		menu.LockedStone.SetActive(false);
 		return menu;
 	}
 
@@ -34,6 +35,7 @@ public class MenuTests
 		});
 		Engine.Frame();
 
+		Assert.False(first.LockedStone.activeSelf);
 		Assert.Equal(new[] { true, true, false }, Stars(first));
 		Assert.Equal("120", first.Number.text);
 		Assert.False(second.LockedStone.activeSelf);

@@ -167,6 +167,7 @@ public class PauseTests
 		Assert.Equal("10", text.text);
 		Engine.Run(1f);
 		Assert.Equal("9", text.text);
+		Assert.Equal(new Vector2(100, 100), counter.GetComponent<RectTransform>().sizeDelta);
 		Engine.Run(13.5f);
 		Assert.Equal("0", text.text);
 		Assert.Same(level, Level.Current);

@@ -59,6 +59,15 @@ public class PlayerTests
 		Assert.Same(platform.transform, level.player.transform.parent);
 		Assert.True(platform.transform.position.x > 0.1f);
 		Assert.Equal(platform.transform.position.x, level.player.transform.position.x, 3);
+
+		// A circling platform keeps its distance from where it started.
+		movingPlatform round = Scene.Obj("Round", null, 10, 5).Add<movingPlatform>();
+		round.circle = true;
+		for (int i = 0; i < 30; i++)
+		{
+			Engine.Frame();
+			Assert.Equal(0.3f, (round.transform.position - new Vector3(10, 5, 0)).magnitude, 3);
+		}
 	}
 
 	[Fact]

@@ -16,8 +16,8 @@ public class ScoreScreenTests
 		return bar;
 	}
 
-	[Fact]
-	public void TheScoreBoardFillsItsBarsCountsTheScoreAndUnlocksItsButtons()
+	// Level 1 with the score board, inactive until the portal shows it.
+	static ScoreScreen Board()
 	{
 		ScoreScreen screen = null;
 		Scene.Load(2, () =>
@@ -43,6 +43,15 @@ public class ScoreScreenTests
 			board.SetActive(false);
 		});
 		Engine.Frame();
+		return screen;
+	}
+
+	static bool Star(GameObject bar) { return bar.transform.GetChild(3).gameObject.activeSelf; }
+
+	[Fact]
+	public void TheScoreBoardFillsItsBarsCountsTheScoreAndUnlocksItsButtons()
+	{
+		ScoreScreen screen = Board();
 		GameManager gm = GameManager.instance;
 		gm.LevelCoins = 8;
 		gm.TotalLevelCoins = 10;
@@ -64,9 +73,9 @@ public class ScoreScreenTests
 		Scene.Until(() => screen.LevelScore.text == "251");
 		Assert.InRange(screen.killBar.GetComponent<Slider>().value, 0.75f, 0.78f);
 		Assert.Equal("3/4", screen.killBar.transform.GetChild(1).GetComponent<Text>().text);
-		Assert.True(screen.coinsBar.transform.GetChild(3).gameObject.activeSelf);
-		Assert.True(screen.rescueBar.transform.GetChild(3).gameObject.activeSelf);
-		Assert.False(screen.killBar.transform.GetChild(3).gameObject.activeSelf);
+		Assert.True(Star(screen.coinsBar));
+		Assert.True(Star(screen.rescueBar));
+		Assert.False(Star(screen.killBar));
 		Assert.False(screen.HighScore.activeSelf);
 
 		Scene.Until(() => screen.LevelScore.text == "300");
@@ -78,5 +87,20 @@ public class ScoreScreenTests
 			Assert.True(button.GetComponent<Button>().interactable);
 			Assert.True(button.GetComponent<Blink>().DoBlink);
 		}
+	}
+
+	[Fact]
+	public void ALevelWithNoPrisonersOrEnemiesFillsThoseBarsAndStillCounts()
+	{
+		ScoreScreen screen = Board();
+		GameManager.instance.LevelCoins = GameManager.instance.TotalLevelCoins = 10;
+		GameManager.instance.currentScore = 60;
+		screen.gameObject.SetActive(true);
+		Scene.Until(() => screen.LevelScore.text == "60");
+		Assert.Equal("0/0", screen.rescueBar.transform.GetChild(1).GetComponent<Text>().text);
+		Assert.True(Star(screen.rescueBar));
+		Assert.True(Star(screen.killBar));
+		Engine.Frame();
+		Assert.True(screen.transform.GetChild(0).GetChild(0).GetComponent<Button>().interactable);
 	}
 }

@@ -69,8 +69,10 @@ public class StoryTests
 		Assert.False(GameManager.instance.firstPlay);
 	}
 
-	[Fact]
-	public void TheOldMansDialogueTypesOutAndEndsTheStory()
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void TheOldMansDialogueTypesOutAndEndsTheStory(bool skipTheSecondLine)
 	{
 		Level level = null;
 		DialogueManager dialogue = null;
@@ -106,17 +108,20 @@ public class StoryTests
 		Assert.Equal("Hello", dialogue.dialogueText.text);
 
 		dialogue.DisplayNextSentence();
-		Engine.Run(0.1f);
 		Assert.Equal("Nimi", dialogue.nameText.text);
 		Assert.True(nimi.activeSelf);
-		Assert.Equal("Hi", dialogue.dialogueText.text);
-		Assert.Equal(1.2f, level.player.transform.position.y, 3);
-
-		level.player.transform.position = new Vector3(30, 0, 0);
+		if (!skipTheSecondLine)
+		{
+			Engine.Run(0.1f);
+			Assert.Equal("Hi", dialogue.dialogueText.text);
+			Assert.Equal(1.2f, level.player.transform.position.y, 3);
+			level.player.transform.position = new Vector3(30, 0, 0);
+		}
 		dialogue.DisplayNextSentence();
 		Engine.Run(0.1f);
 		Assert.False(nimi.activeSelf);
-		Assert.Equal(0f, level.player.transform.position.y, 3);
+		// One power-up: at the end of the second line, or of the last when the second is skipped.
+		Assert.Equal(skipTheSecondLine ? 1.2f : 0f, level.player.transform.position.y, 3);
 		dialogue.DisplayNextSentence();
 		Engine.Frame();
 		Assert.True(level.controls.activeSelf);

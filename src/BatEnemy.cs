@@ -137,7 +137,7 @@ public class BatEnemy : MonoBehaviour {
 						
 						// dir points from the player to the bat, so negative multipliers move
 						// toward the player.
-						Vector2 dir = (Vector2)(transform.position - Player.transform.position);
+						Vector2 dir = transform.position - Player.transform.position;
 						dir.Normalize ();
 
 						if (shooter) {
@@ -146,8 +146,7 @@ public class BatEnemy : MonoBehaviour {
 								// After the first shot, which fires once the inspector coolDown
 								// runs out, shots come every 2 seconds.
 								coolDown = 2.0f;
-								GameObject powerClone;
-								powerClone = (GameObject)Instantiate (power, (Vector2)transform.position, Quaternion.identity);
+								GameObject powerClone = Instantiate (power, (Vector2)transform.position, Quaternion.identity);
 								// shooterValue 1 marks the projectile as enemy fire, so
 								// player-side checks for 0 ignore it.
 								powerClone.GetComponent<PowerController>().shooterValue = 1;
@@ -209,8 +208,7 @@ public class BatEnemy : MonoBehaviour {
 					}
 				}
 
-				GameObject pointsClone;
-				pointsClone = (GameObject)Instantiate (points, transform.position, Quaternion.identity);
+				GameObject pointsClone = Instantiate (points, transform.position, Quaternion.identity);
 				pointsClone.GetComponent<killPoints> ().points = this.killPoints;
 
 				Instantiate (deathParticle, transform.position, transform.rotation);
@@ -247,8 +245,7 @@ public class BatEnemy : MonoBehaviour {
 		if (other.gameObject.layer == 13) {
 			if (other.gameObject.GetComponent<laser> ()) {
 				hit = true;
-				GameObject hitClone;
-				hitClone = (GameObject)Instantiate (hitEffect, transform.position, Quaternion.identity);
+				GameObject hitClone = Instantiate (hitEffect, transform.position, Quaternion.identity);
 				Destroy (hitClone, 1.0f);
 
 				// A laser kills non-shooters outright; shooters lose 52.
@@ -261,8 +258,7 @@ public class BatEnemy : MonoBehaviour {
 				if (other.gameObject.GetComponent<PowerController> ().shooterValue == 0) {
 					hit = true;
 
-					GameObject hitClone;
-					hitClone = (GameObject)Instantiate (hitEffect, transform.position, Quaternion.identity);
+					GameObject hitClone = Instantiate (hitEffect, transform.position, Quaternion.identity);
 					Destroy (hitClone, 1.0f);
 
 					if (shooter) {
@@ -292,13 +288,11 @@ public class BatEnemy : MonoBehaviour {
 			}
 		} else if (other.gameObject.layer == 17) {
 				health = -1;
-				GameObject hitClone;
-				hitClone = (GameObject)Instantiate (hitEffect, transform.position, Quaternion.identity);
+				GameObject hitClone = Instantiate (hitEffect, transform.position, Quaternion.identity);
 				Destroy (hitClone, 1.0f);
 			
 		} else if (other.gameObject.layer == 18) {
-			GameObject hitClone;
-			hitClone = (GameObject)Instantiate (hitEffect, transform.position, Quaternion.identity);
+			GameObject hitClone = Instantiate (hitEffect, transform.position, Quaternion.identity);
 			Destroy (hitClone, 1.0f);
 
 			// Layer 18 takes 15 from shooters and kills the rest.

@@ -39,8 +39,7 @@ public class Blade : MonoBehaviour {
 			hit = true;
 			// Knockback is always leftward, whichever side the player touched.
 			int bloodyDir = -1;
-			GameObject bloodyClone;
-			bloodyClone = (GameObject)Instantiate(bloodParticles, other.gameObject.transform.position, other.gameObject.transform.rotation);
+			GameObject bloodyClone = Instantiate(bloodParticles, other.gameObject.transform.position, other.gameObject.transform.rotation);
 			Destroy (bloodyClone, 1);
 
 			other.gameObject.GetComponent<Rigidbody2D> ().velocity = new Vector2 (12 * bloodyDir, 12f);

@@ -107,8 +107,7 @@ public class Boss1 : MonoBehaviour {
 								// the build index minus 2, so bosses must sit at build index 2 or
 								// later.
 								GameManager.instance.TotalEnemies[SceneManager.GetActiveScene().buildIndex - 2]++;
-								GameObject bugClone;
-								bugClone = (GameObject)Instantiate (bug, (Vector2)transform.position, Quaternion.identity);
+								GameObject bugClone = Instantiate (bug, (Vector2)transform.position, Quaternion.identity);
 								bugClone.GetComponent<Rigidbody2D> ().AddForce (Vector2.right * force, ForceMode2D.Impulse);	
 							}
 						}
@@ -120,8 +119,7 @@ public class Boss1 : MonoBehaviour {
 			player.killedEnemies++;
 			player.killingPoints += this.killPoints;
 
-			GameObject pointsClone;
-			pointsClone = (GameObject)Instantiate (points, transform.position, Quaternion.identity);
+			GameObject pointsClone = Instantiate (points, transform.position, Quaternion.identity);
 			pointsClone.GetComponent<killPoints> ().points = this.killPoints;
 
 			enemyHealthBar.enabled = false;
@@ -150,13 +148,11 @@ public class Boss1 : MonoBehaviour {
 		if (other.gameObject.GetComponent<laser> ()) {
 			hit = true;
 			health -= 6f;
-			GameObject hitClone;
-			hitClone = (GameObject)Instantiate (hitEffect, transform.position, Quaternion.identity);
+			GameObject hitClone = Instantiate (hitEffect, transform.position, Quaternion.identity);
 			Destroy (hitClone, 1.0f);
 		}
 		else if (other.gameObject.layer == 13 && other.GetComponent<PowerController> ().shooterValue == 0) {
-			GameObject hitClone;
-			hitClone = (GameObject)Instantiate (hitEffect, transform.position, Quaternion.identity);
+			GameObject hitClone = Instantiate (hitEffect, transform.position, Quaternion.identity);
 			Destroy (hitClone, 1.0f);
 				switch (other.gameObject.GetComponent<PowerController> ().powerSeq) {
 				case 1:
@@ -179,13 +175,11 @@ public class Boss1 : MonoBehaviour {
 			hit = true;
 			// Layer 17 sets health to -6, killing the boss at once.
 			health = -6f;
-			GameObject hitClone;
-			hitClone = (GameObject)Instantiate (hitEffect, transform.position, Quaternion.identity);
+			GameObject hitClone = Instantiate (hitEffect, transform.position, Quaternion.identity);
 			Destroy (hitClone, 1.0f);
 		} else if (other.gameObject.layer == 18) {
 			hit = true;
-			GameObject hitClone;
-			hitClone = (GameObject)Instantiate (hitEffect, transform.position, Quaternion.identity);
+			GameObject hitClone = Instantiate (hitEffect, transform.position, Quaternion.identity);
 			Destroy (hitClone, 1.0f);
 			health -= 7.5f;
 

@@ -12,7 +12,7 @@ public class BubbleCreator : MonoBehaviour {
 		delay -= Time.deltaTime;
 
 		if(delay < 0) {
-			GameObject bubblyClone = (GameObject)Instantiate (bubbleClone, transform.position, transform.rotation);
+			GameObject bubblyClone = Instantiate (bubbleClone, transform.position, transform.rotation);
 			bubblyClone.GetComponent<Rigidbody2D> ().AddForce (Vector2.up * 2f, ForceMode2D.Impulse);
 			delay = 3.0f;
 		}

@@ -23,8 +23,7 @@ public class BugCreator : MonoBehaviour {
 				Vector2 newPos = transform.position;
 				newPos.x += 0.3f;
 				if (delay < 0) {
-					GameObject bugClone;
-					bugClone = (GameObject)Instantiate (bug, newPos, Quaternion.identity);
+					Instantiate (bug, newPos, Quaternion.identity);
 					delay = time;
 				}
 			}

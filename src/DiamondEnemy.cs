@@ -155,7 +155,7 @@ public class DiamondEnemy : MonoBehaviour
         {
 			// Health at or below zero: score, counters, door and effects all happen in one fixed
 			// step, then the object is destroyed.
-			GameObject rankP = (GameObject)Instantiate(points, transform.position, Quaternion.identity);
+			GameObject rankP = Instantiate(points, transform.position, Quaternion.identity);
 			rankP.GetComponent<killPoints>().points = killPoints;
 			Player.GetComponent<OruController>().killedEnemies++;
 			Player.GetComponent<OruController>().killingPoints += killPoints;
@@ -201,7 +201,7 @@ public class DiamondEnemy : MonoBehaviour
             Invoke(nameof(ShieldOn), 0.7f); 
             hit = true;
 			health -= 25.0f;
-			GameObject newhitEffect = (GameObject)Instantiate(hitEffect, transform.position, Quaternion.identity);
+			GameObject newhitEffect = Instantiate(hitEffect, transform.position, Quaternion.identity);
 			Destroy(newhitEffect, 1.0f);
 		}
         else if (other.gameObject.layer == 13)
@@ -212,7 +212,7 @@ public class DiamondEnemy : MonoBehaviour
             // kills outright.
             if (other.gameObject.GetComponent<PowerController>() && other.gameObject.GetComponent<PowerController>().shooterValue == 0)
             {
-                GameObject newhitEffect = (GameObject)Instantiate(hitEffect, transform.position, Quaternion.identity);
+                GameObject newhitEffect = Instantiate(hitEffect, transform.position, Quaternion.identity);
                 Destroy(newhitEffect, 1.0f);
                 if (other.gameObject.GetComponent<PowerController>().powerSeq == 1) 
                 {
@@ -238,13 +238,13 @@ public class DiamondEnemy : MonoBehaviour
         }
 		else if (other.gameObject.layer == 17)
         {
-			GameObject newhitEffect = (GameObject)Instantiate(hitEffect, transform.position, Quaternion.identity);
+			GameObject newhitEffect = Instantiate(hitEffect, transform.position, Quaternion.identity);
 			Destroy(newhitEffect, 1.0f);
 			health = -1.0f;
         }
         else if (other.gameObject.layer == 18)
         {
-			GameObject newhitEffect = (GameObject)Instantiate(hitEffect, transform.position, Quaternion.identity);
+			GameObject newhitEffect = Instantiate(hitEffect, transform.position, Quaternion.identity);
 			Destroy(newhitEffect, 1.0f);
             Invoke(nameof(ShieldOn), 0.7f);
             hit = true;

@@ -209,10 +209,10 @@ public class EnemyController : MonoBehaviour
     {
 		// Reached on the first physics step after health drops to zero or below; disabling the
 		// behaviour until the destroy at the frame's end ensures the rewards spawn once.
-		GameObject pl2 = Instantiate(deathParticle, transform.position,transform.rotation) as GameObject;
+		GameObject pl2 = Instantiate(deathParticle, transform.position,transform.rotation);
 		Destroy(pl2,1);
 			
-			GameObject pts = Instantiate(points, transform.position,Quaternion.identity) as GameObject;
+			GameObject pts = Instantiate(points, transform.position,Quaternion.identity);
 			pts.GetComponent<killPoints>().points= killPoints;
 			
 			if (SoundManager.instance.audioSound)
@@ -252,14 +252,14 @@ public class EnemyController : MonoBehaviour
 			{
 				hit = true;
 				health = -1;
-				GameObject hitFx = Instantiate(hitEffect, transform.position, Quaternion.identity) as GameObject;
+				GameObject hitFx = Instantiate(hitEffect, transform.position, Quaternion.identity);
 				Destroy(hitFx,1);
 			}
 
 			else if (other.gameObject.GetComponent<PowerController>().shooterValue == 0)
 			{
 				hit = true;
-				GameObject hitFx = Instantiate(hitEffect, transform.position, Quaternion.identity) as GameObject;
+				GameObject hitFx = Instantiate(hitEffect, transform.position, Quaternion.identity);
 				Destroy(hitFx,1);
 				// powerSeq 1 takes a quarter of the 100 health; any other power kills outright.
 				if (other.gameObject.GetComponent<PowerController>().powerSeq == 1)
@@ -283,7 +283,7 @@ public class EnemyController : MonoBehaviour
 		else if (other.gameObject.layer == 17 || other.gameObject.layer == 18) // Light Ray or Water Ray
 		{
 			health = -1;
-			GameObject hitFx = Instantiate(hitEffect, transform.position, Quaternion.identity) as GameObject;
+			GameObject hitFx = Instantiate(hitEffect, transform.position, Quaternion.identity);
 			Destroy(hitFx,1);
 		}
 

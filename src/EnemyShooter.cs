@@ -101,7 +101,7 @@ public class EnemyShooter : MonoBehaviour {
 				{
 					anim.SetTrigger("attack");
 				coolDown = 2;
-				GameObject shoot = Instantiate(power, shootPos, Quaternion.identity) as GameObject;
+				GameObject shoot = Instantiate(power, shootPos, Quaternion.identity);
 			    shoot.GetComponent<PowerController>().shooterValue = 1;
                 shoot.GetComponent<Rigidbody2D>().velocity = new Vector2( powerSpeed * p, 0);
 				Destroy(shoot, 1.2f);
@@ -124,10 +124,10 @@ public class EnemyShooter : MonoBehaviour {
 			    door.GetComponent<BoxCollider2D>().enabled = false;
 			}
 			
-			GameObject pl2 = Instantiate(deathParticle, transform.position,Quaternion.identity) as GameObject;
+			GameObject pl2 = Instantiate(deathParticle, transform.position,Quaternion.identity);
 			Destroy(pl2,1);
 			
-			GameObject pts = Instantiate(points, transform.position,Quaternion.identity) as GameObject;
+			GameObject pts = Instantiate(points, transform.position,Quaternion.identity);
 			pts.GetComponent<killPoints>().points= killPoints;
 			
 			if (SoundManager.instance.audioSound)
@@ -154,7 +154,7 @@ public class EnemyShooter : MonoBehaviour {
 		if (other.gameObject.GetComponent<laser>())
 			{
 				hit = true;
-				GameObject hitFx = Instantiate(hitEffect, transform.position, Quaternion.identity) as GameObject;
+				GameObject hitFx = Instantiate(hitEffect, transform.position, Quaternion.identity);
 				Destroy(hitFx,1);
 				health -= 35;
 			}
@@ -163,7 +163,7 @@ public class EnemyShooter : MonoBehaviour {
 		{
 			if (other.gameObject.GetComponent<PowerController>()&& other.gameObject.GetComponent<PowerController>().shooterValue == 0)
 			{
-			GameObject hitFx = Instantiate(hitEffect, transform.position, Quaternion.identity) as GameObject;
+			GameObject hitFx = Instantiate(hitEffect, transform.position, Quaternion.identity);
 			Destroy(hitFx,1);
 			hit = true;
 				// Damage grows with powerSeq: 6, 11, 18, and 25 for seq 6; any other value kills
@@ -195,14 +195,14 @@ public class EnemyShooter : MonoBehaviour {
 			}
 		else if (other.gameObject.layer == 17)
 		{
-			GameObject hitFx = Instantiate(hitEffect, transform.position, Quaternion.identity) as GameObject;
+			GameObject hitFx = Instantiate(hitEffect, transform.position, Quaternion.identity);
 			Destroy(hitFx,1);
 			health = -1;
 		}
 		else if (other.gameObject.layer == 18)
 		{
 			hit = true;
-			GameObject hitFx = Instantiate(hitEffect, transform.position, Quaternion.identity) as GameObject;
+			GameObject hitFx = Instantiate(hitEffect, transform.position, Quaternion.identity);
 			Destroy(hitFx,1);
 			health -= 35;
 		}

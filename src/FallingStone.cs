@@ -49,10 +49,10 @@ public class FallingStone : MonoBehaviour
                 mainCam.GetComponent<CameraFollow>().shake = true;
                 Vector3 temp = transform.position;
 
-                GameObject f = (GameObject) Instantiate(dust, new Vector2(temp.x+0.5f, temp.y-0.5f), Quaternion.identity);
-                GameObject b = (GameObject) Instantiate(dust, new Vector2(temp.x-0.5f, temp.y-0.5f), Quaternion.identity);
+                GameObject f = Instantiate(dust, new Vector2(temp.x+0.5f, temp.y-0.5f), Quaternion.identity);
+                GameObject b = Instantiate(dust, new Vector2(temp.x-0.5f, temp.y-0.5f), Quaternion.identity);
                 
-                GameObject p = (GameObject) Instantiate(crumbleParticles, transform.position, Quaternion.identity);
+                GameObject p = Instantiate(crumbleParticles, transform.position, Quaternion.identity);
                 Destroy(p, 2f);
                 
                 // The second dust cloud is turned 180 degrees to face the other way.
@@ -85,7 +85,7 @@ public class FallingStone : MonoBehaviour
 				other.gameObject.GetComponent<OruController>().flashActive = true;
 				other.gameObject.GetComponent<OruController>().health -= 25f;
 
-                GameObject p = (GameObject) Instantiate(crumbleParticles, transform.position, Quaternion.identity);
+                GameObject p = Instantiate(crumbleParticles, transform.position, Quaternion.identity);
                 Destroy(p, 2f);
                 
                 transform.position = Vector3.zero;

@@ -132,7 +132,7 @@ public class KingGod : MonoBehaviour
             Vector3 pos = new Vector3(transform.position.x + Random.Range(-1f, 1f), transform.position.y + Random.Range(-1f, 1f), 0);
             if (cooldown < 0)
             {
-                GameObject blastbloom = (GameObject)Instantiate(blast, pos, Quaternion.identity);
+                GameObject blastbloom = Instantiate(blast, pos, Quaternion.identity);
 
                 // Random.Range(0,2) with ints returns 0 or 1, so roughly half the explosions make
                 // a sound.
@@ -145,7 +145,7 @@ public class KingGod : MonoBehaviour
             }
             if (delay1 < 0)
             {
-                GameObject po = (GameObject)Instantiate(points, transform.position, Quaternion.identity);
+                GameObject po = Instantiate(points, transform.position, Quaternion.identity);
                 po.GetComponent<killPoints>().points = killPoints;
                 player.GetComponent<OruController>().killedEnemies++;
                 player.GetComponent<OruController>().killingPoints += killPoints;
@@ -233,7 +233,7 @@ public class KingGod : MonoBehaviour
                         // bullet at the player at speed 5.
                         Vector2 direction = shootPos - player.transform.position;
                         direction.Normalize();
-                        GameObject shoot = (GameObject)Instantiate(bullet, shootPos, Quaternion.identity);
+                        GameObject shoot = Instantiate(bullet, shootPos, Quaternion.identity);
                         // shooterValue 1 marks the bullet as enemy fire; the hit checks only take
                         // damage from shooterValue 0.
                         shoot.GetComponent<PowerController>().shooterValue = 1;
@@ -276,12 +276,12 @@ public class KingGod : MonoBehaviour
         if (other.gameObject.GetComponent<laser>())
         {
             health -= 4;
-            GameObject hitEf = (GameObject)Instantiate(hitEffect, transform.position, Quaternion.identity);
+            GameObject hitEf = Instantiate(hitEffect, transform.position, Quaternion.identity);
             Destroy(hitEf, 1);
         }
         else if (other.gameObject.layer == 13 && other.GetComponent<PowerController>().shooterValue == 0)
         {
-            GameObject hitEf = (GameObject)Instantiate(hitEffect, other.gameObject.transform.position, Quaternion.identity);
+            GameObject hitEf = Instantiate(hitEffect, other.gameObject.transform.position, Quaternion.identity);
             Destroy(hitEf, 1);
             switch (other.gameObject.GetComponent<PowerController>().powerSeq)
             {
@@ -300,12 +300,12 @@ public class KingGod : MonoBehaviour
             // A layer 17 hit sets health to -3, which skips the first encounter escape check and
             // starts the death sequence right away.
             health = -3;
-            GameObject hitEf = (GameObject)Instantiate(hitEffect, transform.position, Quaternion.identity);
+            GameObject hitEf = Instantiate(hitEffect, transform.position, Quaternion.identity);
             Destroy(hitEf, 1);
         }
         else if (other.gameObject.layer == 18)
         {
-            GameObject hitEf = (GameObject)Instantiate(hitEffect, transform.position, Quaternion.identity);
+            GameObject hitEf = Instantiate(hitEffect, transform.position, Quaternion.identity);
             Destroy(hitEf, 1);
             health -= 6;
         }

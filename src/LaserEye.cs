@@ -122,13 +122,13 @@ public class LaserEye : MonoBehaviour
                             if (theScale.y == 180)
                             {
                                 DirectionofShoot.x += 0.7f;
-                                shoot = (GameObject)Instantiate(bullet, DirectionofShoot, Quaternion.identity);
+                                shoot = Instantiate(bullet, DirectionofShoot, Quaternion.identity);
                                 shoot.GetComponent<Rigidbody2D>().velocity = new Vector2(100, 0);
                             }
                             else
                             {
                                 DirectionofShoot.x -= 0.7f;
-                                shoot = (GameObject)Instantiate(bullet, DirectionofShoot, Quaternion.identity);
+                                shoot = Instantiate(bullet, DirectionofShoot, Quaternion.identity);
                                 shoot.GetComponent<Rigidbody2D>().velocity = new Vector2(-100, 0);
                             }
 
@@ -160,7 +160,7 @@ public class LaserEye : MonoBehaviour
                 door.GetComponent<multiKeyDoor>().keysCount++;
             }
             //add points
-            GameObject po = (GameObject)Instantiate(points, transform.position, Quaternion.identity);
+            GameObject po = Instantiate(points, transform.position, Quaternion.identity);
             po.GetComponent<killPoints>().points = killPoints;
             // Destroy only takes effect at the end of the frame, so the rest of this block still
             // runs.
@@ -199,7 +199,7 @@ public class LaserEye : MonoBehaviour
             //if got hit by a relative firebolt or weapon
             if (other.gameObject.GetComponent<laser>())
             {
-                GameObject hitEf = (GameObject)Instantiate(hitEffect, transform.position, Quaternion.identity);
+                GameObject hitEf = Instantiate(hitEffect, transform.position, Quaternion.identity);
                 Destroy(hitEf, 1);
                 health -= 17.5f;
                 hit = true;
@@ -207,7 +207,7 @@ public class LaserEye : MonoBehaviour
             else if (other.gameObject.GetComponent<PowerController>().shooterValue == 0)
             {
                 hit = true;
-                GameObject hitEf = (GameObject)Instantiate(hitEffect, transform.position, Quaternion.identity);
+                GameObject hitEf = Instantiate(hitEffect, transform.position, Quaternion.identity);
                 Destroy(hitEf, 1);
                 switch (other.gameObject.GetComponent<PowerController>().powerSeq)
                 {
@@ -229,7 +229,7 @@ public class LaserEye : MonoBehaviour
         }
         else if (other.gameObject.layer == 17)
         {
-            GameObject hitEf = (GameObject)Instantiate(hitEffect, transform.position, Quaternion.identity);
+            GameObject hitEf = Instantiate(hitEffect, transform.position, Quaternion.identity);
             Destroy(hitEf, 1);
             hit = true;
             // Layer 17 contact kills at once, whatever the current health.
@@ -237,7 +237,7 @@ public class LaserEye : MonoBehaviour
         }
         else if (other.gameObject.layer == 18)
         {
-            GameObject hitEf = (GameObject)Instantiate(hitEffect, transform.position, Quaternion.identity);
+            GameObject hitEf = Instantiate(hitEffect, transform.position, Quaternion.identity);
             Destroy(hitEf, 1);
             hit = true;
             health -= 17.5f;

@@ -110,7 +110,7 @@ public class LevelMenuCoins : MonoBehaviour
 		diff = (ulong)System.DateTime.Now.Ticks - SaveAndLoad.savedGame [0].LastFreeCoinsClick;
 		ulong m = diff / System.TimeSpan.TicksPerMillisecond;
 		// Negative once the wait is over; the button counts as ready only below zero.
-		float secondsLeft = (float)(msToWaitForFreeCoinsButtonActive - m) / 1000.0f;
+		float secondsLeft = (msToWaitForFreeCoinsButtonActive - m) / 1000.0f;
 		return secondsLeft;
 	}
 

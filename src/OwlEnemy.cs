@@ -64,7 +64,7 @@ public class OwlEnemy : MonoBehaviour {
 		if (health <= 0) {
 			Instantiate(deathParticle,transform.position,transform.rotation);
 			Instantiate(key,transform.position,Quaternion.identity);
-			GameObject pointsCollected=Instantiate(points,transform.position,Quaternion.identity) as GameObject;
+			GameObject pointsCollected=Instantiate(points,transform.position,Quaternion.identity);
 			// Kill reward is 200 points, shown and credited to the player.
 			pointsCollected.GetComponent<killPoints>().points=killPoints;
 			FindObjectOfType<setCameraView>().enemyAlive=false;
@@ -117,7 +117,7 @@ public class OwlEnemy : MonoBehaviour {
 									// speed fires toward the player.
 									Vector2 direction = transform.position - Player.transform.position;
 									direction.Normalize ();
-									GameObject shot = Instantiate (bullet, transform.position, Quaternion.identity) as GameObject;
+									GameObject shot = Instantiate (bullet, transform.position, Quaternion.identity);
 						shot.GetComponent<PowerController>().boss=true;
 						shot.GetComponent<PowerController>().shooterValue=1;
 						shot.GetComponent<Rigidbody2D>().velocity = direction * -3.5f;
@@ -145,7 +145,7 @@ public class OwlEnemy : MonoBehaviour {
 									// all directions at 2.5.
 									Vector2 direction = p - wayPoints[i];
 									direction.Normalize();
-									GameObject shot=Instantiate(bullet,transform.position,Quaternion.identity) as GameObject;
+									GameObject shot=Instantiate(bullet,transform.position,Quaternion.identity);
 						shot.GetComponent<PowerController>().boss=true;
 						shot.GetComponent<PowerController>().shooterValue=1;
 									shot.GetComponent<Rigidbody2D>().velocity = direction * 2.5f;	
@@ -154,7 +154,7 @@ public class OwlEnemy : MonoBehaviour {
 							}else if(shootValue==1){
 								Vector2 direction = transform.position - Player.transform.position;
 								direction.Normalize();
-								GameObject shot=Instantiate(bullet,transform.position,Quaternion.identity) as GameObject;
+								GameObject shot=Instantiate(bullet,transform.position,Quaternion.identity);
 						shot.GetComponent<PowerController>().boss=true;
 						shot.GetComponent<PowerController>().shooterValue=1;
 								shot.GetComponent<Rigidbody2D>().velocity = direction *-3.5f;	
@@ -176,14 +176,14 @@ public class OwlEnemy : MonoBehaviour {
 	void OnTriggerEnter2D(Collider2D other){
 		if (other.gameObject.GetComponent<laser>()) {
 			health-=6;
-			GameObject hitOwl=Instantiate(hitEffect,transform.position,Quaternion.identity) as GameObject;
+			GameObject hitOwl=Instantiate(hitEffect,transform.position,Quaternion.identity);
 			Destroy(hitOwl,1f);
 			hit=true;
 			
 		} else if (other.gameObject.layer == 13) {
 			// Only shooterValue 0 damages the owl, so its own boss bullets are ignored.
 			if(other.gameObject.GetComponent<PowerController>().shooterValue==0){
-				GameObject hitOwl=Instantiate(hitEffect,transform.position,Quaternion.identity) as GameObject;
+				GameObject hitOwl=Instantiate(hitEffect,transform.position,Quaternion.identity);
 				Destroy(hitOwl,1f);
 				hit=true;
 			// Damage by power: 1 takes 3, 2 takes 4.5, 3 takes 6; other powers flash without
@@ -206,12 +206,12 @@ public class OwlEnemy : MonoBehaviour {
 		} else if (other.gameObject.layer == 17) {
 			hit=true;
 			health-=7.5f;
-			GameObject hitOwl=Instantiate(hitEffect,transform.position,Quaternion.identity) as GameObject;
+			GameObject hitOwl=Instantiate(hitEffect,transform.position,Quaternion.identity);
 			Destroy(hitOwl,1f);
 		} else if (other.gameObject.layer == 18) {
 			hit=true;
 			health-=7.5f;
-			GameObject hitOwl=Instantiate(hitEffect,transform.position,Quaternion.identity) as GameObject;
+			GameObject hitOwl=Instantiate(hitEffect,transform.position,Quaternion.identity);
 			Destroy(hitOwl,1f);
 		}
 		

@@ -160,7 +160,7 @@ public class PigEnemy : MonoBehaviour{
 				}
 			}
 
-			GameObject particle = Instantiate(deathParticle, transform.position, transform.rotation) as GameObject;
+			GameObject particle = Instantiate(deathParticle, transform.position, transform.rotation);
 			Destroy(particle, 1f);
 
 			GameObject Epoint = Instantiate(points, transform.position , Quaternion.identity);
@@ -194,11 +194,11 @@ public class PigEnemy : MonoBehaviour{
 			// Each laser hit costs 17.5, so a full-health enemy dies on the sixth hit (100 / 17.5
 			// ≈ 5.7).
 			health -= 17.5f;
-			GameObject hitDamage = Instantiate(hitEffect, transform.position, Quaternion.identity) as GameObject;
+			GameObject hitDamage = Instantiate(hitEffect, transform.position, Quaternion.identity);
 			Destroy(hitDamage, 1f);
 		}else if(other.gameObject.layer == 13 && other.GetComponent<PowerController>().shooterValue == 0){
 			hit = true;
-			GameObject hitDamage = Instantiate(hitEffect, transform.position, Quaternion.identity) as GameObject;
+			GameObject hitDamage = Instantiate(hitEffect, transform.position, Quaternion.identity);
 			Destroy(hitDamage, 1f);
 			if(other.gameObject.GetComponent<PowerController>().powerSeq == 1){
 				health -= 2.5f;
@@ -212,11 +212,11 @@ public class PigEnemy : MonoBehaviour{
 		}else if(other.gameObject.layer == 17){	
 			// Layer 17 kills outright without setting hit, so no flash plays before death.
 			health = -1f;
-			GameObject hitDamage = Instantiate(hitEffect, transform.position, Quaternion.identity) as GameObject;
+			GameObject hitDamage = Instantiate(hitEffect, transform.position, Quaternion.identity);
 			Destroy(hitDamage, 1f);
 		}else if(other.gameObject.layer == 18){	
 			hit = true;
-			GameObject hitDamage = Instantiate(hitEffect, transform.position, Quaternion.identity) as GameObject;
+			GameObject hitDamage = Instantiate(hitEffect, transform.position, Quaternion.identity);
 			Destroy(hitDamage, 1f);
 			health -= 15f;
 		}

@@ -24,7 +24,7 @@ public class PlayerFood : MonoBehaviour {
 				if(player.health > 100f){
 					player.health = 100f;
 				}
-				GameObject healthAuraObj = Instantiate(healthAura, transform.position, Quaternion.identity) as GameObject;
+				GameObject healthAuraObj = Instantiate(healthAura, transform.position, Quaternion.identity);
 				Destroy(healthAuraObj, 2f);
 
 				/*Blink Health Bar*/

@@ -79,18 +79,18 @@ public class ScoreScreen : MonoBehaviour
         transform.GetChild(0).GetChild(2).gameObject.GetComponent<Button>().interactable = false;
 
         // Capped at 1 so extra coins cannot overfill the bar.
-        coinsCollectPercentage = (float)GameManager.instance.LevelCoins / (float)GameManager.instance.TotalLevelCoins;
+        coinsCollectPercentage = (float)GameManager.instance.LevelCoins / GameManager.instance.TotalLevelCoins;
 		if(coinsCollectPercentage > 1){
 			coinsCollectPercentage = 1f;
 		}
 
 		// A level with no prisoners (or, below, no enemies) counts as full, as its star does.
-		rescuePercentage = GameManager.instance.TotalPrisoners[level] == 0 ? 1f : (float)GameManager.instance.LevelPrisoners[level] / (float)GameManager.instance.TotalPrisoners[level];
+		rescuePercentage = GameManager.instance.TotalPrisoners[level] == 0 ? 1f : (float)GameManager.instance.LevelPrisoners[level] / GameManager.instance.TotalPrisoners[level];
 		// Kills are clamped to the total so the kill bar and label never exceed 100%.
 		if(GameManager.instance.KilledEnemies[level] > GameManager.instance.TotalEnemies[level]){
 			GameManager.instance.KilledEnemies[level] = GameManager.instance.TotalEnemies[level];
 		}
-		killingPercentage = GameManager.instance.TotalEnemies[level] == 0 ? 1f : (float)GameManager.instance.KilledEnemies[level] / (float)GameManager.instance.TotalEnemies[level];
+		killingPercentage = GameManager.instance.TotalEnemies[level] == 0 ? 1f : (float)GameManager.instance.KilledEnemies[level] / GameManager.instance.TotalEnemies[level];
 
 		coinsBar.transform.GetChild(1).gameObject.GetComponent<Text>().text = ((int) (coinsCollectPercentage * 100)) + "/" +"100";
 		rescueBar.transform.GetChild(1).gameObject.GetComponent<Text>().text = 

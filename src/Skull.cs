@@ -16,7 +16,7 @@ public class Skull : MonoBehaviour {
 			// Block skulls explode for 10 damage; other skulls kill instantly.
 			if(block){
 					pos.y+=0.4f;
-				GameObject exp=Instantiate(explosion,pos,transform.rotation) as GameObject;
+				GameObject exp=Instantiate(explosion,pos,transform.rotation);
 				Destroy(exp,1.0f);
 				other.gameObject.GetComponent<OruController>().flashActive=true;
 				other.gameObject.GetComponent<OruController>().health-=10f;
@@ -25,7 +25,7 @@ public class Skull : MonoBehaviour {
 			}else{
 				other.gameObject.GetComponent<OruController>().health=-1f;
 				pos.y+=1;
-				GameObject exp=Instantiate(reaction,pos,Quaternion.identity) as GameObject;
+				GameObject exp=Instantiate(reaction,pos,Quaternion.identity);
 				Destroy(exp,1.0f);
 				if (SoundManager.instance.audioSound)
 					AudioSource.PlayClipAtPoint (evilLaughSound, GameManager.instance.mainCamPosition, 1.0f);

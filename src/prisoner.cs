@@ -63,7 +63,7 @@ public class prisoner : MonoBehaviour {
 			GameManager.instance.LevelPrisoners[GameManager.instance.currentScene-2]++;
 
 			/*free particles*/
-			GameObject particle = Instantiate(particles, transform.position, transform.rotation) as GameObject;
+			GameObject particle = Instantiate(particles, transform.position, transform.rotation);
 			gameObject.transform.GetChild(0).gameObject.SetActive(false);
 			gameObject.transform.GetChild(1).gameObject.SetActive(false);
 			Destroy(particle, 2f);
@@ -85,7 +85,7 @@ public class prisoner : MonoBehaviour {
 	}
 	void HidePrisoner(){
 		hidePrisoner = true;
-		GameObject hide = Instantiate(SafeHide, transform.position, Quaternion.identity) as GameObject;
+		GameObject hide = Instantiate(SafeHide, transform.position, Quaternion.identity);
 		Destroy(hide, 2f);
 	}
 }

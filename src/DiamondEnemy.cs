@@ -89,16 +89,16 @@ public class DiamondEnemy : MonoBehaviour
                 {
 					if (Player.GetComponent<OruController>().health > 0)
 					{
-						Vector3 scaler = transform.eulerAngles;
+						Vector3 rot = transform.eulerAngles;
 						if (transform.position.x - Player.transform.position.x < 0)
 						{
-							scaler.y = 0;
+							rot.y = 0;
 						}
 						else
 						{
-							scaler.y = 180;
+							rot.y = 180;
 						}
-						transform.eulerAngles = scaler;
+						transform.eulerAngles = rot;
 
 						// While the shield is up it stays 0.7 s and blocks firing; the cooldown
 						// still runs meanwhile.
@@ -119,7 +119,7 @@ public class DiamondEnemy : MonoBehaviour
 							shootPos = transform.position;
                             // The shot spawns 2.77 units ahead when facing right and 2.6 when
                             // facing left, 0.4 lower, and lasts 0.4 s.
-                            if (scaler.y == 0)
+                            if (rot.y == 0)
                             {
                                 shootPos.x += 2.77f;
                             }
@@ -130,8 +130,8 @@ public class DiamondEnemy : MonoBehaviour
                             shootPos.y -= 0.40f;
 							GameObject laserP = Instantiate(power, shootPos, Quaternion.identity);
 
-							shootRot = scaler;
-							shootRot.y = scaler.y;
+							shootRot = rot;
+							shootRot.y = rot.y;
 
 							laserP.transform.eulerAngles = shootRot;
 							if (SoundManager.instance.audioSound)
@@ -155,8 +155,8 @@ public class DiamondEnemy : MonoBehaviour
         {
 			// Health at or below zero: score, counters, door and effects all happen in one fixed
 			// step, then the object is destroyed.
-			GameObject rankP = Instantiate(points, transform.position, Quaternion.identity);
-			rankP.GetComponent<killPoints>().points = killPoints;
+			GameObject pointsClone = Instantiate(points, transform.position, Quaternion.identity);
+			pointsClone.GetComponent<killPoints>().points = killPoints;
 			Player.GetComponent<OruController>().killedEnemies++;
 			Player.GetComponent<OruController>().killingPoints += killPoints;
             if(door)

@@ -209,8 +209,8 @@ public class EnemyController : MonoBehaviour
     {
 		// Reached on the first physics step after health drops to zero or below; disabling the
 		// behaviour until the destroy at the frame's end ensures the rewards spawn once.
-		GameObject pl2 = Instantiate(deathParticle, transform.position,transform.rotation);
-		Destroy(pl2,1);
+		GameObject particle = Instantiate(deathParticle, transform.position,transform.rotation);
+		Destroy(particle,1);
 			
 			GameObject pts = Instantiate(points, transform.position,Quaternion.identity);
 			pts.GetComponent<killPoints>().points= killPoints;

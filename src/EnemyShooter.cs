@@ -27,7 +27,7 @@ public class EnemyShooter : MonoBehaviour {
 	public Material defaultMaterial;
 	private SpriteRenderer EnemySprite;
 	Animator anim;
-	int p;
+	int direction;
 	float flashCounter = 0.2f;
 	float x01;
 	float y01;
@@ -78,16 +78,16 @@ public class EnemyShooter : MonoBehaviour {
 		      if (Mathf.Abs(transform.position.y - player.transform.position.y) <0.7&& player.GetComponent<OruController>().health > 0)
 		        {
 				Vector3 rot = transform.eulerAngles;
-					// p carries the shot direction; when the x positions are equal it keeps its
+					// The shot goes along direction, 1 or -1; when the x positions are equal it keeps its
 					// last value.
 					if(transform.position.x - player.transform.position.x < 0)
 					{
-					  p = 1;
+					  direction = 1;
 					 rot.y = 180;
 					}
 					else if(transform.position.x - player.transform.position.x > 0)
 					{
-					p = -1;
+					direction = -1;
 					 rot.y = 0;
 					}
 					// Facing is only updated during the last second before firing, so the enemy
@@ -103,7 +103,7 @@ public class EnemyShooter : MonoBehaviour {
 				coolDown = 2;
 				GameObject shoot = Instantiate(power, shootPos, Quaternion.identity);
 			    shoot.GetComponent<PowerController>().shooterValue = 1;
-                shoot.GetComponent<Rigidbody2D>().velocity = new Vector2( powerSpeed * p, 0);
+                shoot.GetComponent<Rigidbody2D>().velocity = new Vector2( powerSpeed * direction, 0);
 				Destroy(shoot, 1.2f);
 				if (SoundManager.instance.audioSound)
 				AudioSource.PlayClipAtPoint(shootSound, new Vector3(transform.position.x,transform.position.y,-10),1);
@@ -124,8 +124,8 @@ public class EnemyShooter : MonoBehaviour {
 			    door.GetComponent<BoxCollider2D>().enabled = false;
 			}
 			
-			GameObject pl2 = Instantiate(deathParticle, transform.position,Quaternion.identity);
-			Destroy(pl2,1);
+			GameObject particle = Instantiate(deathParticle, transform.position,Quaternion.identity);
+			Destroy(particle,1);
 			
 			GameObject pts = Instantiate(points, transform.position,Quaternion.identity);
 			pts.GetComponent<killPoints>().points= killPoints;

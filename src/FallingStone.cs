@@ -49,18 +49,18 @@ public class FallingStone : MonoBehaviour
                 mainCam.GetComponent<CameraFollow>().shake = true;
                 Vector3 temp = transform.position;
 
-                GameObject f = Instantiate(dust, new Vector2(temp.x+0.5f, temp.y-0.5f), Quaternion.identity);
-                GameObject b = Instantiate(dust, new Vector2(temp.x-0.5f, temp.y-0.5f), Quaternion.identity);
+                GameObject rightDust = Instantiate(dust, new Vector2(temp.x+0.5f, temp.y-0.5f), Quaternion.identity);
+                GameObject leftDust = Instantiate(dust, new Vector2(temp.x-0.5f, temp.y-0.5f), Quaternion.identity);
                 
-                GameObject p = Instantiate(crumbleParticles, transform.position, Quaternion.identity);
-                Destroy(p, 2f);
+                GameObject particles = Instantiate(crumbleParticles, transform.position, Quaternion.identity);
+                Destroy(particles, 2f);
                 
-                // The second dust cloud is turned 180 degrees to face the other way.
-                Vector3 scaler = b.transform.eulerAngles;
-                scaler.y = 180;
-                b.transform.eulerAngles = scaler;
-                Destroy(f, 0.25f);
-                Destroy(b, 0.25f);
+                // The left dust cloud is turned 180 degrees to face the other way.
+                Vector3 rot = leftDust.transform.eulerAngles;
+                rot.y = 180;
+                leftDust.transform.eulerAngles = rot;
+                Destroy(rightDust, 0.25f);
+                Destroy(leftDust, 0.25f);
 
                 // Moved to the origin instead of destroyed at once, so the sound can finish over
                 // the 3 s delay.
@@ -85,8 +85,8 @@ public class FallingStone : MonoBehaviour
 				other.gameObject.GetComponent<OruController>().flashActive = true;
 				other.gameObject.GetComponent<OruController>().health -= 25f;
 
-                GameObject p = Instantiate(crumbleParticles, transform.position, Quaternion.identity);
-                Destroy(p, 2f);
+                GameObject particles = Instantiate(crumbleParticles, transform.position, Quaternion.identity);
+                Destroy(particles, 2f);
                 
                 transform.position = Vector3.zero;
 

@@ -14,7 +14,7 @@ public class FireBug : MonoBehaviour
 
     float delay = 0.24f;
     bool notTouched = true;
-    int h = -1;
+    int direction = -1;
     private Animator anim;
     float deathTime = 25.0f*0.06f;
 
@@ -41,15 +41,15 @@ public class FireBug : MonoBehaviour
             deathTime = 25.0f*0.06f;
         if(notTouched)
         {
-            Vector2 playerPosition = transform.position;
-            bool grounded = Physics2D.Linecast(playerPosition, playerPosition + Vector2.down * 0.35f, groundCheckLayerMask);
+            Vector2 bugPosition = transform.position;
+            bool grounded = Physics2D.Linecast(bugPosition, bugPosition + Vector2.down * 0.35f, groundCheckLayerMask);
             // The wall ray goes 0.3 units opposite transform.right; turning 180 degrees on Y flips
-            // both the facing and h.
-            bool wall = Physics2D.Linecast(playerPosition, playerPosition - toVector2(transform.right) * 0.3f, wallCheckLayerMask);
-            Debug.DrawLine(playerPosition, playerPosition - toVector2(transform.right) * 0.3f);
+            // both the facing and direction.
+            bool wall = Physics2D.Linecast(bugPosition, bugPosition - toVector2(transform.right) * 0.3f, wallCheckLayerMask);
+            Debug.DrawLine(bugPosition, bugPosition - toVector2(transform.right) * 0.3f);
             if(wall)
             {
-                h = -h;
+                direction = -direction;
                 Vector3 temp = transform.eulerAngles;
                 temp.y+=180;
                 transform.eulerAngles = temp;
@@ -57,11 +57,11 @@ public class FireBug : MonoBehaviour
             if(grounded)
             {
                 anim.SetBool("grounded", true);
-                // Every 0.24 s on the ground it hops at 2.4 sideways in direction h and 3.4 up.
+                // Every 0.24 s on the ground it hops 2.4 sideways along direction and 3.4 up.
                 delay -= Time.deltaTime;
                 if(delay < 0.0f)
                 {
-                    Rb.velocity = new Vector2(2.4f * h, 3.4f);
+                    Rb.velocity = new Vector2(2.4f * direction, 3.4f);
                     delay = 0.24f;
                 }
             }

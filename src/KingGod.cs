@@ -21,9 +21,9 @@ public class KingGod : MonoBehaviour
     private int killPoints = 500;
     /// <summary>
     /// cooldown is reused by both the bullet volley and the death explosions; delay cycles the
-    /// bullet window; delay1 is the 3 second death sequence before removal.
+    /// bullet window; deathDelay is the 3 second death sequence before removal.
     /// </summary>
-    private float cooldown = 0.1f, delay = 4, delay1 = 3;
+    private float cooldown = 0.1f, delay = 4, deathDelay = 3;
     private float health = 100, flashCounter = 0.1f;
     private Vector3 shootPos;
     private Animator anim;
@@ -128,7 +128,7 @@ public class KingGod : MonoBehaviour
             attackStart = false;
             Rb.velocity = Vector2.zero;
             cooldown -= Time.deltaTime;
-            delay1 -= Time.deltaTime;
+            deathDelay -= Time.deltaTime;
             Vector3 pos = new Vector3(transform.position.x + Random.Range(-1f, 1f), transform.position.y + Random.Range(-1f, 1f), 0);
             if (cooldown < 0)
             {
@@ -143,10 +143,10 @@ public class KingGod : MonoBehaviour
                 cooldown = 0.14f;
                 Destroy(blastbloom, 0.5f);
             }
-            if (delay1 < 0)
+            if (deathDelay < 0)
             {
-                GameObject po = Instantiate(points, transform.position, Quaternion.identity);
-                po.GetComponent<killPoints>().points = killPoints;
+                GameObject pointsClone = Instantiate(points, transform.position, Quaternion.identity);
+                pointsClone.GetComponent<killPoints>().points = killPoints;
                 player.GetComponent<OruController>().killedEnemies++;
                 player.GetComponent<OruController>().killingPoints += killPoints;
                 Instantiate(deathParticles, transform.position, transform.rotation);
@@ -242,9 +242,9 @@ public class KingGod : MonoBehaviour
                         // heading.
                         if (shoot.GetComponent<Rigidbody2D>().velocity.x > 0)
                         {
-                            Vector3 theScale = shoot.transform.eulerAngles;
-                            theScale.y = 180;
-                            shoot.transform.eulerAngles = theScale;
+                            Vector3 rot = shoot.transform.eulerAngles;
+                            rot.y = 180;
+                            shoot.transform.eulerAngles = rot;
                         }
                         Destroy(shoot, 6);
                     }

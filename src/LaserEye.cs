@@ -96,18 +96,18 @@ public class LaserEye : MonoBehaviour
                     //is same height
                     if (Mathf.Abs(transform.position.y - Player.transform.position.y) < 1.5)
                     {
-                        Vector3 theScale = transform.eulerAngles;
+                        Vector3 rot = transform.eulerAngles;
                         // Player to the right gives a y rotation of 180; when the x gap is exactly
                         // zero the old facing is kept.
                         if (transform.position.x - Player.transform.position.x < 0)
                         {
-                            theScale.y = 180;
+                            rot.y = 180;
                         }
                         else if (transform.position.x - Player.transform.position.x > 0)
                         {
-                            theScale.y = 0;
+                            rot.y = 0;
                         }
-                        transform.eulerAngles = theScale;
+                        transform.eulerAngles = rot;
 
                         coolDown -= Time.deltaTime;
                         // The first shot comes after 1.7 s, then one every 2.4 s while the player
@@ -115,20 +115,20 @@ public class LaserEye : MonoBehaviour
                         if (coolDown < 0)
                         {
                             coolDown = 2.4f;
-                            Vector2 DirectionofShoot = transform.position;
+                            Vector2 shootPos = transform.position;
                             // Rotation 180 means the player is to the right, so the bullet spawns
                             // 0.7 to the right and moves at +100; otherwise it spawns to the left
                             // and goes at -100.
-                            if (theScale.y == 180)
+                            if (rot.y == 180)
                             {
-                                DirectionofShoot.x += 0.7f;
-                                shoot = Instantiate(bullet, DirectionofShoot, Quaternion.identity);
+                                shootPos.x += 0.7f;
+                                shoot = Instantiate(bullet, shootPos, Quaternion.identity);
                                 shoot.GetComponent<Rigidbody2D>().velocity = new Vector2(100, 0);
                             }
                             else
                             {
-                                DirectionofShoot.x -= 0.7f;
-                                shoot = Instantiate(bullet, DirectionofShoot, Quaternion.identity);
+                                shootPos.x -= 0.7f;
+                                shoot = Instantiate(bullet, shootPos, Quaternion.identity);
                                 shoot.GetComponent<Rigidbody2D>().velocity = new Vector2(-100, 0);
                             }
 
@@ -160,8 +160,8 @@ public class LaserEye : MonoBehaviour
                 door.GetComponent<multiKeyDoor>().keysCount++;
             }
             //add points
-            GameObject po = Instantiate(points, transform.position, Quaternion.identity);
-            po.GetComponent<killPoints>().points = killPoints;
+            GameObject pointsClone = Instantiate(points, transform.position, Quaternion.identity);
+            pointsClone.GetComponent<killPoints>().points = killPoints;
             // Destroy only takes effect at the end of the frame, so the rest of this block still
             // runs.
             Destroy(gameObject);

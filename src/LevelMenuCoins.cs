@@ -108,9 +108,9 @@ public class LevelMenuCoins : MonoBehaviour
 	float TimeRemainingForButtonActive()
 	{
 		diff = (ulong)System.DateTime.Now.Ticks - SaveAndLoad.savedGame [0].LastFreeCoinsClick;
-		ulong m = diff / System.TimeSpan.TicksPerMillisecond;
+		ulong elapsedMs = diff / System.TimeSpan.TicksPerMillisecond;
 		// Negative once the wait is over; the button counts as ready only below zero.
-		float secondsLeft = (msToWaitForFreeCoinsButtonActive - m) / 1000.0f;
+		float secondsLeft = (msToWaitForFreeCoinsButtonActive - elapsedMs) / 1000.0f;
 		return secondsLeft;
 	}
 

@@ -13,7 +13,7 @@ public class OwlEnemy : MonoBehaviour {
 	/// Eight points one unit around the start, used only to aim the radial burst.
 	/// </summary>
 	private Vector2[] wayPoints= new Vector2[8];
-	private Vector2 pos,p;
+	private Vector2 pos,startPos;
 	public bool advance;
 	private bool firingStart;
 	private int killPoints=200,multiShots=10;
@@ -26,12 +26,12 @@ public class OwlEnemy : MonoBehaviour {
 	
 	/// <summary>
 	/// The ring runs (+1,0), (+1,-1), (0,-1), (-1,-1), (-1,0), (-1,+1), (0,+1), (+1,+1) relative to
-	/// p.
+	/// startPos.
 	/// </summary>
 	void Start () {
-		p=transform.position;
+		startPos=transform.position;
 		enemyHealthBar.value=100f;
-		pos=p;
+		pos=startPos;
 		pos.x++;
 		wayPoints[0]=pos;
 		pos.y--;
@@ -141,9 +141,9 @@ public class OwlEnemy : MonoBehaviour {
 								}
 
 								for (int i = 0; i < 8; ++i) {
-									// p minus each ring point sends the eight bullets outward in
+									// startPos minus each ring point sends the eight bullets outward in
 									// all directions at 2.5.
-									Vector2 direction = p - wayPoints[i];
+									Vector2 direction = startPos - wayPoints[i];
 									direction.Normalize();
 									GameObject shot=Instantiate(bullet,transform.position,Quaternion.identity);
 						shot.GetComponent<PowerController>().boss=true;

@@ -81,17 +81,17 @@ public class PigEnemy : MonoBehaviour{
 			// Probe point sits just ahead of the body along -transform.right, the way it faces; the
 			// ground and wall linecasts start here.
 			Vector2 front = transform.position - transform.right*(myWidth/2-0.5f);
-			float scaledDistance = Mathf.Abs(Player.transform.position.y - transform.position.y);
-			float scaledAttackDistance = attackPos.position.x - Player.transform.position.x;
+			float verticalDistance = Mathf.Abs(Player.transform.position.y - transform.position.y);
+			float attackDistance = attackPos.position.x - Player.transform.position.x;
 			float distanceSelf = transform.position.x - Player.transform.position.x;
 			RaycastHit2D groundCheckCast = Physics2D.Linecast(front, front+Vector2.down*1.5f, groundCheckLayerMask);
 			RaycastHit2D wallCheckCast = Physics2D.Linecast(front, front-toVector2(transform.right)*0.8f, wallCheckLayerMask);
 			// The enemy only reacts when the player is within 2 units vertically and still alive;
 			// otherwise velocity is left as it is.
-			if(scaledDistance < 2 && Player.GetComponent<OruController>().health > 0){
+			if(verticalDistance < 2 && Player.GetComponent<OruController>().health > 0){
 				Vector3 turn = transform.eulerAngles;
-				if(Mathf.Abs(scaledAttackDistance) < 2 && scaledDistance < 0.5f){
-					if(Mathf.Abs(scaledAttackDistance) < 0.8f){
+				if(Mathf.Abs(attackDistance) < 2 && verticalDistance < 0.5f){
+					if(Mathf.Abs(attackDistance) < 0.8f){
 						// Knockback direction follows the enemy's own velocity sign, so a stopped
 						// enemy always knocks the player toward negative x.
 						if(Rb.velocity.x > 0){
@@ -113,9 +113,9 @@ public class PigEnemy : MonoBehaviour{
 					}
 					/* this check if taking damage because turning */
 					if(!turned){
-						if(scaledAttackDistance < -0.5f){
+						if(attackDistance < -0.5f){
 							turn.y = 180f;
-						}else if(scaledAttackDistance > 0f){
+						}else if(attackDistance > 0f){
 							turn.y = 0f;
 						}
 

@@ -9,7 +9,7 @@ public class Skull : MonoBehaviour {
 	public GameObject explosion;
 	public AudioClip evilLaughSound;
 	public AudioClip explodeSound;
-	private Vector3 starPos;
+	private Vector3 startPos;
 	void OnTriggerEnter2D(Collider2D other){
 		if (other.gameObject.layer == 12) {
 			Vector2 pos=transform.position;
@@ -29,7 +29,7 @@ public class Skull : MonoBehaviour {
 				Destroy(exp,1.0f);
 				if (SoundManager.instance.audioSound)
 					AudioSource.PlayClipAtPoint (evilLaughSound, GameManager.instance.mainCamPosition, 1.0f);
-				starPos=transform.position;
+				startPos=transform.position;
 				// The skull is moved to the origin so it cannot retrigger, then SetPos puts it
 				// back after 8 seconds.
 				transform.position=Vector3.zero;
@@ -38,6 +38,6 @@ public class Skull : MonoBehaviour {
 		}
 	}
 	void SetPos(){
-		transform.position=starPos;
+		transform.position=startPos;
 	}
 }

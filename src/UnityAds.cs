@@ -141,12 +141,12 @@ public class UnityAds : MonoBehaviour {
 			#region Analytics
 			// Event name with parameters
 			string eventNameSkip="Ad Skipped";
-			var eventDataSkiped = new System.Collections.Generic.Dictionary<string, object>()
+			var eventDataSkipped = new System.Collections.Generic.Dictionary<string, object>()
 			{
 				{ "Type", RewardCallType },
 				{ "scene", GameManager.instance.currentScene }
 			};
-			UnityEngine.Analytics.Analytics.CustomEvent(eventNameSkip, eventDataSkiped);
+			UnityEngine.Analytics.Analytics.CustomEvent(eventNameSkip, eventDataSkipped);
 			#endregion
 			break;
 		case ShowResult.Failed:

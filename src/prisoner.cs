@@ -15,8 +15,8 @@ public class prisoner : MonoBehaviour {
 	public AudioClip ThanksVoice;
 	public GameObject SafeHide;
 	private bool hidePrisoner;
-	private SpriteRenderer PlayerSprite;
-	private float a;
+	private SpriteRenderer PrisonerSprite;
+	private float alpha;
 	public int savingPoints = 150;
 
 	// Use this for initialization
@@ -27,18 +27,18 @@ public class prisoner : MonoBehaviour {
 		gameObject.AddComponent<AudioSource>();
 		audioSource.clip = ThanksVoice;
 		audioSource.playOnAwake = false;
-		PlayerSprite = GetComponent<SpriteRenderer>();
+		PrisonerSprite = GetComponent<SpriteRenderer>();
 
 	}
 
 	void Update () {
 		if(hidePrisoner){
-			if(PlayerSprite.color.a > 0){
-				a = PlayerSprite.color.a;
-				a -= 0.015f;
+			if(PrisonerSprite.color.a > 0){
+				alpha = PrisonerSprite.color.a;
+				alpha -= 0.015f;
 				// Color takes 0-1 channels, so 255 clamps to white; alpha fades by 0.015 per frame
 				// until it reaches zero.
-				PlayerSprite.color = new Color(255, 255, 255, a);
+				PrisonerSprite.color = new Color(255, 255, 255, alpha);
 			}
 		}
 
@@ -72,7 +72,7 @@ public class prisoner : MonoBehaviour {
 			if(SoundManager.instance.audioSound){
 				AudioSource.PlayClipAtPoint(freeSound, GameManager.instance.mainCamPosition, 1f);
 				// The thanks voice is scheduled only when sound is on; the fade-out always is.
-				Invoke("PlayThnaksSound", 0.85f);
+				Invoke("PlayThanksSound", 0.85f);
 				
 			}			
 			Invoke("HidePrisoner", 2f);
@@ -80,7 +80,7 @@ public class prisoner : MonoBehaviour {
 		}
 
 	}
-	void PlayThnaksSound(){
+	void PlayThanksSound(){
 		audioSource.PlayOneShot(ThanksVoice);
 	}
 	void HidePrisoner(){

@@ -3,7 +3,7 @@ using UnityEngine;
 public class pullGAte : MonoBehaviour {
 
 	bool done = false;
-	GameObject p;
+	GameObject player;
 	public AudioClip ScreamVoice;
 	
 
@@ -14,7 +14,7 @@ public class pullGAte : MonoBehaviour {
 			// Fires once per gate; the scream plays 3.3 s after the player enters.
 			done = true;
 			
-			p = other.gameObject;
+			player = other.gameObject;
 			Invoke("PullIn", 3.3f);
 			
 		}

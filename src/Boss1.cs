@@ -90,7 +90,6 @@ public class Boss1 : MonoBehaviour {
 
 				if(Mathf.Abs(transform.position.x - player.transform.position.x) < 7f) {
 					if (Mathf.Abs (transform.position.y - player.transform.position.y) < 7f) {
-						Vector3 eulerAngles = transform.eulerAngles;
 						// At equal X the last facing is kept.
 						if (transform.position.x - player.transform.position.x < 0)
 							transform.localScale = new Vector3 (-1, 1, 1);

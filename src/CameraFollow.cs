@@ -59,12 +59,10 @@ public class CameraFollow : MonoBehaviour
 		}
 		else if (follow)
 		{
-			//Add the offsets to the target positions.
 			Vector3 targetPos = targetObject.position;
 			
 			// Keeps the camera's own depth so the lerp only moves it in x and y.
 			targetPos.z = transform.position.z;
-			Vector3 targetDir = targetPos + offset;
 			
 						
 			// Lerp factor 4 * deltaTime moves a fixed fraction of the remaining gap per step, e.g.

@@ -131,7 +131,6 @@ public class DiamondEnemy : MonoBehaviour
 							GameObject laserP = Instantiate(power, shootPos, Quaternion.identity);
 
 							shootRot = rot;
-							shootRot.y = rot.y;
 
 							laserP.transform.eulerAngles = shootRot;
 							if (SoundManager.instance.audioSound)
@@ -186,8 +185,7 @@ public class DiamondEnemy : MonoBehaviour
     /// </summary>
     void ShieldOn() 
     {
-        int temp = Random.Range(0, 2);
-		if (temp != 0)
+		if (Random.Range(0, 2) != 0)
 			shieldOn = true;
     }
 

@@ -83,7 +83,6 @@ public class PigEnemy : MonoBehaviour{
 			Vector2 front = transform.position - transform.right*(myWidth/2-0.5f);
 			float verticalDistance = Mathf.Abs(Player.transform.position.y - transform.position.y);
 			float attackDistance = attackPos.position.x - Player.transform.position.x;
-			float distanceSelf = transform.position.x - Player.transform.position.x;
 			RaycastHit2D groundCheckCast = Physics2D.Linecast(front, front+Vector2.down*1.5f, groundCheckLayerMask);
 			RaycastHit2D wallCheckCast = Physics2D.Linecast(front, front-toVector2(transform.right)*0.8f, wallCheckLayerMask);
 			// The enemy only reacts when the player is within 2 units vertically and still alive;

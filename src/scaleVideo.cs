@@ -4,8 +4,7 @@ public class scaleVideo : MonoBehaviour
 {
     void Start()
     {
-        float screenWidth = Screen.width;
-		float width = screenWidth;
+        float width = Screen.width;
 		// 1.7778 is a 16:9 ratio; e.g. a 1920-wide screen gives a 1080-high video.
 		float height = width/1.7778f;
 

@@ -37,7 +37,6 @@ public class DiamondEnemy : MonoBehaviour
     public GameObject door;
     public bool multiKey;
 
-    Vector3 shootRot;
     Vector2 shootPos;
 
     public float amplitude = 0.2f;
@@ -130,9 +129,7 @@ public class DiamondEnemy : MonoBehaviour
                             shootPos.y -= 0.40f;
 							GameObject laserP = Instantiate(power, shootPos, Quaternion.identity);
 
-							shootRot = rot;
-
-							laserP.transform.eulerAngles = shootRot;
+							laserP.transform.eulerAngles = rot;
 							if (SoundManager.instance.audioSound)
 								AudioSource.PlayClipAtPoint(shockSound, GameManager.instance.mainCamPosition, 1f);
 							Destroy(laserP, 0.4f);
